@@ -1,0 +1,13 @@
+using System.Web.Mvc;
+
+namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.Controllers
+{
+    public class CorreoAgenciaController : BaseController
+    {
+        public ActionResult CorreoAgencia()
+        {
+            InitControllers();
+            return View();
+        }
+    }
+}

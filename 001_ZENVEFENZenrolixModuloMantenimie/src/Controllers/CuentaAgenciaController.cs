@@ -1,0 +1,34 @@
+using NLog;
+using System.Web;
+using System.Web.Mvc;
+using ZENVEFEN.Zenrolix.Administracion;
+using ZENVEFEN.Zenrolix.Administracion.AdministracionDAOImp;
+using ZENVEFEN.Zenrolix.ModuloMantenimiento;
+using ZENVEFEN.Zenrolix.Util;
+using System.Security.Principal;
+using ZENVEFEN.Zenrolix.Login;
+using ZENVEFEN.Zenrolix.Login.LoginDAOImp;
+using Ultimus.Security;
+
+namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.Controllers
+{
+    /// <summary>
+    /// Page controller for agency account maintenance; only the GET action is defined here, so all
+    /// page setup is inherited from BaseController.
+    /// </summary>
+    public class CuentaAgenciaController : BaseController
+    {
+        /// <summary>
+        /// GET: CuentaAgencia
+        /// </summary>
+        /// <returns>CuentaAgencia</returns>        
+        public ActionResult CuentaAgencia()
+        {
+            // Shared page setup must run before View() so the view sees it; dropping this call
+            // renders without it.
+            InitControllers();
+            return View();
+        }
+
+    }
+}

@@ -1,0 +1,14 @@
+using System.Web.Mvc;
+
+namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.Controllers
+{
+    public class MonedaController
+        : BaseController
+    {
+        public ActionResult Moneda()
+        {
+            InitControllers();
+            return View();
+        }
+    }
+}

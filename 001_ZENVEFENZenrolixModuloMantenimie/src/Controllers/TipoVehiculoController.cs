@@ -1,0 +1,14 @@
+using System.Web.Mvc;
+
+namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.Controllers
+{
+    public class TipoVehiculoController
+        : BaseController
+    {
+        public ActionResult TipoVehiculo()
+        {
+            InitControllers();
+            return View();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
+{
+    /// <summary>
+    /// Insurer codes. OTRA stands for any insurer not listed here.
+    /// </summary>
+    public class EnumAseguradora
+    {
+        public const int INS = 1;
+        public const int MAPFRE = 2;
+        public const int OTRA = 3;
+        public const int DS = 4;
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Web;
+using System.Web.Mvc;
+using ZENVEFEN.Zenrolix.PrendarioModel.Prendario_Extension;
+using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Services;
+using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Validaciones;
+using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Validaciones.CorporativoServices;
+using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Validaciones.General;
+using ZENVEFEN.Zenrolix.PrestamoAutos.Services;
+
+namespace ZENVEFEN.Zenrolix.PrestamoAutos.Controllers
+{
+    /// <summary>
+    /// Controller for the Informa screens; both actions only initialise base state and render.
+    /// </summary>
+    public class InformaController : BaseController
+    {
+        public ActionResult Index()
+        {
+            InitControllers();
+
+            return View();
+        }
+        /// <summary>
+        /// Renders the Devolucion view after the same base initialisation as Index.
+        /// </summary>
+        public ActionResult Devolucion()
+        {
+            InitControllers();
+
+            return View();
+        }
+    }
+}
