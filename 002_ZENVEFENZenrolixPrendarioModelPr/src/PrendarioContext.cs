@@ -179,6 +179,12 @@ namespace ZENVEFEN.Zenrolix.PrendarioModel.Prendario
             // characters of the database code page. Text outside it, such as many non-Latin
             // scripts, is not preserved. Query parameters are also sent as varchar, so changing
             // the setting alters the parameter type SQL Server sees for these columns.
+            // The database is SQLite, whose provider has no money or xml store types: those columns
+            // are mapped as decimal and text here, which wins over their [Column(TypeName)].
+            modelBuilder.Entity<Cliente>().Property(e => e.CICDeudasRefinanciar).HasColumnType("nvarchar");
+            modelBuilder.Entity<ParamMaximoEndeudamientoNCP>().Property(e => e.MinIngresoNeto).HasColumnType("decimal");
+            modelBuilder.Entity<ParamMaximoEndeudamientoNCP>().Property(e => e.MaxIngresoNeto).HasColumnType("decimal");
+
             modelBuilder.Entity<AgenciaVehiculo>()
                 .Property(e => e.Descripcion)
                 .IsUnicode(false);

@@ -1,0 +1,7 @@
+#!/usr/bin/env bash
+# Builds everything in Prendario.sln and runs every test under Mono.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+dotnet build Prendario.sln -nologo -v q
+mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe \
+  tests/Prendario.Tests/bin/Debug/net48/Prendario.Tests.dll -noshadow
