@@ -36,5 +36,5 @@ namespace Prendario.Tests
     }
 
     [CollectionDefinition("db")]
-    public class DatabaseCollection : ICollectionFixture<Database> { }
+    public class DatabaseCollection : ICollectionFixture<Database>, ICollectionFixture<ServiciosHost> { }
 }

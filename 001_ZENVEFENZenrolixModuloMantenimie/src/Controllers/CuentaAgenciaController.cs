@@ -1,14 +1,8 @@
 using NLog;
 using System.Web;
 using System.Web.Mvc;
-using ZENVEFEN.Zenrolix.Administracion;
-using ZENVEFEN.Zenrolix.Administracion.AdministracionDAOImp;
 using ZENVEFEN.Zenrolix.ModuloMantenimiento;
-using ZENVEFEN.Zenrolix.Util;
 using System.Security.Principal;
-using ZENVEFEN.Zenrolix.Login;
-using ZENVEFEN.Zenrolix.Login.LoginDAOImp;
-using Ultimus.Security;
 
 namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.Controllers
 {

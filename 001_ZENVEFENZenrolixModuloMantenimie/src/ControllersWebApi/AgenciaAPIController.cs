@@ -98,7 +98,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 var modelo = new AgenciaVehiculo();
                 using (PrendarioContext context = new PrendarioContext())
                 {
-                    var maximo = context.AgenciaVehiculo.Max(t => t.IdAgenciaVehiculo);
+                    var maximo = context.AgenciaVehiculo.Max(t => (int?)t.IdAgenciaVehiculo);
                     int max = maximo == null ? 0 : Convert.ToInt32(maximo);
                     modelo.IdAgenciaVehiculo = max + 1;
                     modelo.Descripcion = model.Descripcion;
@@ -191,7 +191,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 var modelo = new MarcaVehiculo();
                 using (PrendarioContext context = new PrendarioContext())
                 {
-                    var maximo = context.MarcaVehiculo.Max(t => t.IdMarcaVehiculo);
+                    var maximo = context.MarcaVehiculo.Max(t => (int?)t.IdMarcaVehiculo);
                     int max = maximo == null ? 0 : Convert.ToInt32(maximo);
                     modelo.IdMarcaVehiculo = max + 1;
                     modelo.IdAgenciaVehiculo = model.IdAgenciaVehiculo;

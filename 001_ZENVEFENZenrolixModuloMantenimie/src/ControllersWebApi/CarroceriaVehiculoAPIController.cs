@@ -100,7 +100,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 CarroceriaVehiculo modelInsert = new CarroceriaVehiculo();
                 using (PrendarioContext context = new PrendarioContext())
                 {
-                    int? newId = context.CarroceriaVehiculo.Max(t => t.IdCarroceriaVehiculo);
+                    int? newId = context.CarroceriaVehiculo.Max(t => (int?)t.IdCarroceriaVehiculo);
                     int Id = newId == null ? 0 : Convert.ToInt32(newId);
                     modelInsert.IdCarroceriaVehiculo = Id + 1;
                     modelInsert.Descripcion = model.Descripcion;

@@ -126,7 +126,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                     // With no rows the maximum comes back null and becomes 0, so the first
                     // category gets id 1; with ids 1, 2 and 5 the next is 6, and gaps are never
                     // reused.
-                    var xmaxidSucursal = db.CategoriaVehiculo.Max(t => t.IdCategoriaVehiculo);
+                    var xmaxidSucursal = db.CategoriaVehiculo.Max(t => (int?)t.IdCategoriaVehiculo);
                     // Concurrent inserts can read the same maximum and collide on the next id; the
                     // losing save returns ERROR.
                     var xidSucursal = xmaxidSucursal == null ? 0 : Convert.ToInt32(xmaxidSucursal);

@@ -98,7 +98,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 var modelo = new CondicionesFormalizacion();
                 using (PrendarioContext context = new PrendarioContext())
                 {
-                    var maximo = context.CondicionesFormalizacion.Max(t => t.IdCondicionesFormalizacion);
+                    var maximo = context.CondicionesFormalizacion.Max(t => (int?)t.IdCondicionesFormalizacion);
                     int max = maximo == null ? 0 : Convert.ToInt32(maximo);
                     modelo.IdCondicionesFormalizacion = max + 1;
                     modelo.Descripcion = model.Descripcion;

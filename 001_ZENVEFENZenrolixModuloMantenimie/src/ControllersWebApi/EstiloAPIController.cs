@@ -99,7 +99,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 EstiloVehiculo estiloVehiculoModel = new EstiloVehiculo();
                 using (PrendarioContext context = new PrendarioContext())
                 {
-                    int? newId = context.EstiloVehiculo.Max(t => t.IdEstiloVehiculo);
+                    int? newId = context.EstiloVehiculo.Max(t => (int?)t.IdEstiloVehiculo);
                     int Id = newId == null ? 0 : Convert.ToInt32(newId);
                     estiloVehiculoModel.IdEstiloVehiculo = Id + 1;
                     estiloVehiculoModel.Descripcion = model.Descripcion;

@@ -136,7 +136,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                     // Max is translated to SQL and gives null on an empty table. For example, an
                     // empty table gives id 1, and a highest id of 7 gives id 8. Two inserts at the
                     // same time can read the same maximum and try to save the same id.
-                    var lastId = objContext.Excepciones.Max(t => t.IdExcepcion);
+                    var lastId = objContext.Excepciones.Max(t => (int?)t.IdExcepcion);
                     int identificador = lastId == null ? 0 : Convert.ToInt32(lastId);
                     objExcepciones.IdExcepcion = identificador + 1;
                     objExcepciones.Descripcion = model.Descripcion;

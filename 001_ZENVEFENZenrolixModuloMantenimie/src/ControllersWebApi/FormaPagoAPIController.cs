@@ -125,7 +125,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 {
                     // With no rows the maximum comes back null and becomes 0, so the first payment
                     // method gets id 1.
-                    var xmaxidSucursal = db.FormaPago.Max(t => t.IdFormaPago);
+                    var xmaxidSucursal = db.FormaPago.Max(t => (int?)t.IdFormaPago);
                     // Concurrent inserts can read the same maximum and collide on the next id; the
                     // losing save returns ERROR.
                     var xidSucursal = xmaxidSucursal == null ? 0 : Convert.ToInt32(xmaxidSucursal);

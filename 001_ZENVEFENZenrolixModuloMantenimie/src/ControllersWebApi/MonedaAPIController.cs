@@ -124,7 +124,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 {
                     // Max is taken over a nullable id so that an empty table yields null instead
                     // of throwing; the next line maps that to 0.
-                    int? ultimoId = db.Moneda.Max(t => t.IdMoneda);
+                    int? ultimoId = db.Moneda.Max(t => (int?)t.IdMoneda);
                     int ultimoIdFinal = ultimoId == null ? 0 : Convert.ToInt32(ultimoId);
 
                     // The new id is the highest existing id plus one, e.g. ids 1..7 give 8, and an

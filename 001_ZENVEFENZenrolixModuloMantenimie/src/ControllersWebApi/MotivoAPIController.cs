@@ -102,7 +102,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 Motivo modelInsert = new Motivo();
                 using (PrendarioContext context = new PrendarioContext())
                 {
-                    int? newId = context.Motivo.Max(t => t.IdMotivo);
+                    int? newId = context.Motivo.Max(t => (int?)t.IdMotivo);
                     int Id = newId == null ? 0 : Convert.ToInt32(newId);
                     modelInsert.IdMotivo = Id + 1;
                     modelInsert.Descripcion = model.Descripcion;

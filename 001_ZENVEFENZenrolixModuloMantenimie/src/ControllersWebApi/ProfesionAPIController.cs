@@ -123,9 +123,9 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 using (PrendarioContext db = new PrendarioContext())
                 {
                     // The numeric maximum is taken so "10" outranks "9"; a string maximum would
-                    // pick "9" and try 10 again after a 10 exists. If the provider cannot
-                    // translate int.Parse, the call throws and the insert returns ERROR.
-                    int? xmaxidSucursal = db.Profesion.Max(t => int.Parse(t.IdProfesion));
+                    // pick "9" and try 10 again after a 10 exists. LINQ to Entities cannot
+                    // translate int.Parse, so the ids are read first and parsed in memory.
+                    int? xmaxidSucursal = db.Profesion.Select(t => t.IdProfesion).ToList().Max(t => (int?)int.Parse(t));
                     var xidSucursal = xmaxidSucursal == null ? 0 : Convert.ToInt32(xmaxidSucursal);
 
                     //El ID sera el valor maximo de todos los ID +1

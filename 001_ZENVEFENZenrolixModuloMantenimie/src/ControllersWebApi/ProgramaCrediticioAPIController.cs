@@ -11,7 +11,7 @@ using ZENVEFEN.Zenrolix.ModuloMantenimiento.Commons;
 
 namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
 {
-    public class ProgramaCrediticioAPIController : ApiController
+    public partial class ProgramaCrediticioAPIController : ApiController
     {
         private static Logger logger = LogManager.GetLogger("ProgramaCrediticioAPIController");
 
@@ -389,7 +389,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 var nuevo = new JP.ProgramaCrediticioCondiciones();
                 using (var c = new JP.PrendarioContext())
                 {
-                    var max = c.ProgramaCrediticioCondiciones.Max(t => t.IdProgramaCrediticioCondiciones);
+                    var max = c.ProgramaCrediticioCondiciones.Max(t => (int?)t.IdProgramaCrediticioCondiciones);
                     var idActual = max == null ? 0 : Convert.ToInt32(max);
 
                     nuevo.IdProgramaCrediticioCondiciones = idActual + 1;
@@ -482,7 +482,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 var nuevo = new JP.ProgramaCrediticio();
                 using (var c = new JP.PrendarioContext())
                 {
-                    var max = c.ProgramaCrediticio.Max(t => t.IdProgramaCrediticio);
+                    var max = c.ProgramaCrediticio.Max(t => (int?)t.IdProgramaCrediticio);
                     var idActual = max == null ? 0 : Convert.ToInt32(max);
 
                     nuevo.IdProgramaCrediticio = idActual + 1;
@@ -552,7 +552,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 var nuevo = new JP.ProgramaCrediticioCondicionesTasa();
                 using (var c = new JP.PrendarioContext())
                 {
-                    var max = c.ProgramaCrediticioCondicionesTasa.Max(t => t.IdProgramaCrediticioCondicionesTasa);
+                    var max = c.ProgramaCrediticioCondicionesTasa.Max(t => (int?)t.IdProgramaCrediticioCondicionesTasa);
                     var idActual = max == null ? 0 : Convert.ToInt32(max);
 
                     nuevo.IdProgramaCrediticioCondicionesTasa = idActual + 1;

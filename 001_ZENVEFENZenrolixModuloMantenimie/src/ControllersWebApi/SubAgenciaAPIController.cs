@@ -143,7 +143,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                     // Max returns null when the table is empty, so the first record gets 1, and
                     // after a highest id of 12 the next is 13. Concurrent inserts can compute the
                     // same id.
-                    var lastId = objContext.SubAgenciaVehiculo.Max(t => t.IdSubAgenciaVehiculo);
+                    var lastId = objContext.SubAgenciaVehiculo.Max(t => (int?)t.IdSubAgenciaVehiculo);
                     int identificador = lastId == null ? 0 : Convert.ToInt32(lastId);
                     objSub.IdSubAgenciaVehiculo = identificador + 1;
                     objSub.Descripcion = model.Descripcion;

@@ -125,7 +125,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 {
                     // Max over an empty table yields null, which the next line turns into 0, so
                     // the first branch gets id 1.
-                    var xmaxidSucursal = db.Sucursal.Max(t => t.IdSucursal);
+                    var xmaxidSucursal = db.Sucursal.Max(t => (int?)t.IdSucursal);
                     // Two concurrent inserts can read the same maximum and try the same id; the
                     // second save then fails and returns ERROR.
                     var xidSucursal = xmaxidSucursal == null ? 0 : Convert.ToInt32(xmaxidSucursal);

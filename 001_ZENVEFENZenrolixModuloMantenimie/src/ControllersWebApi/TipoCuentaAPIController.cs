@@ -135,7 +135,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 {
                     // Max gives null on an empty table, so the first id is 1, and after a highest
                     // id of 4 the next is 5. Two simultaneous inserts can both pick the same id.
-                    var lastId = objContext.TipoCuenta.Max(t => t.IdTipoCuenta);
+                    var lastId = objContext.TipoCuenta.Max(t => (int?)t.IdTipoCuenta);
                     int identificador = lastId == null ? 0 : Convert.ToInt32(lastId);
                     objTipoCuenta.IdTipoCuenta = identificador + 1;
                     objTipoCuenta.Descripcion = model.Descripcion;

@@ -98,7 +98,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 TipoVehiculo item = new TipoVehiculo();
                 using (var ctx = new PrendarioContext())
                 {
-                    int? maximoID = ctx.TipoVehiculo.Max(t => t.IdTipoVehiculo);
+                    int? maximoID = ctx.TipoVehiculo.Max(t => (int?)t.IdTipoVehiculo);
                     int mdato = (maximoID == null) ? 0 : Convert.ToInt32(maximoID);
                     item.IdTipoVehiculo = mdato + 1;
                     item.Descripcion = model.Descripcion;

@@ -97,7 +97,7 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                 UsoVehiculo item = new UsoVehiculo();
                 using (var ctx = new PrendarioContext())
                 {
-                    int? maximoID = ctx.UsoVehiculo.Max(t => t.IdUsoVehiculo);
+                    int? maximoID = ctx.UsoVehiculo.Max(t => (int?)t.IdUsoVehiculo);
                     int mdato = (maximoID == null) ? 0 : Convert.ToInt32(maximoID);
                     item.IdUsoVehiculo = mdato + 1;
                     item.Descripcion = model.Descripcion;

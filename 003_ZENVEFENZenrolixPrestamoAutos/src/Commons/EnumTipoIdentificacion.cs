@@ -17,5 +17,19 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
         public const int PersonaJuridicaNacional = 9;
         public const int PersonaJuridicaExtranjera_NoFinanciera = 10;
         public const int IdentificacionUnicaExtranjero = 11;
+
+        // Names used by DocumentosAPIController.17 (ID-type boxes of the forms).
+        public const int CEDULA_IDENTIDAD = PersonaFisicaNacional;
+        public const int CEDULA_RESIDENCIA = PersonaFisicaExtranjeraResidente_Permanente;
+        public const int PERMISO_RESIDIR_TRABAJAR = PersonaFisicaExtranjeraResidente_Temporal;
+        public const int REFUGIADO = PersonaFisicaExtranjeraResidente_Refugiado;
+        public const int DIMEX = IdentificacionUnicaExtranjero;
+        public const int PASAPORTE = Pasaporte;
+        public const int CEDULA_JURIDICA = PersonaJuridicaNacional;
+        public const int CEDULA_JURIDICA_NO_CIUDADANO = PersonaJuridicaExtranjera_NoFinanciera;
+        // No code from 1 to 11 stands for these, so no client has them.
+        public const int FRONTERIZO = 12;
+        public const int INDIGENA = 13;
+        public const int DIPLOMATICO = 14;
     }
 }

@@ -1,4 +1,3 @@
-using ZENVEFEN.Zenrolix.PrestamoAutos.Helpers;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
 {
@@ -14,7 +13,15 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
         FiadorJurídico = 4,
         AseguradoDeudor= 5,
         AseguradoCodeudor = 6,
-        AseguradoOtro = 7
+        AseguradoOtro = 7,
+        // Names used by ReferenciaDeudaAPIController and DocumentosAPIController.11.
+        CoDeudor = Codeudor,
+        TOMADOR = Deudor,
+        // The applicant of InfoLaboralAPIController's income table is the debtor.
+        Solicitante = Deudor,
+        CODEUDOR = Codeudor,
+        // No lessor role exists among the applicant types 1 to 7, so no applicant has this value.
+        ARRENDANTE = 8
         
     }
 }

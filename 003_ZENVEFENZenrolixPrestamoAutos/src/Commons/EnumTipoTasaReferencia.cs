@@ -1,4 +1,3 @@
-using ZENVEFEN.Zenrolix.PrestamoAutos.Helpers;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
 {

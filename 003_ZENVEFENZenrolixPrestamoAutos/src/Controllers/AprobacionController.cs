@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using System.Web.Mvc;
-using ZENVEFEN.Zenrolix.PrendarioModel.EntityFramework;
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.Controllers
 {
     /// <summary>

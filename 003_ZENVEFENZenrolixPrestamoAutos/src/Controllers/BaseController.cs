@@ -295,7 +295,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Controllers
                     Usuario = usersp.Length >= 2 ? usersp[1] : string.Empty,
                 });
 
-                if (TipoCambio.CodigoRespuesta == Json.TipoCodigoRespuesta.EXITOSO.ToString())
+                if (TipoCambio.CodigoRespuesta == PrestamoAutos.Json.TipoCodigoRespuesta.EXITOSO.ToString())
                 {
                     Valor = TipoCambio.TipoCambioVenta.ToString();
                 }

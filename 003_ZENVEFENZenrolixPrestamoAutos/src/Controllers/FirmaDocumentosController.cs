@@ -1,24 +1,15 @@
 using System;
 using System.Web;
 using System.Web.Mvc;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models.OOBManager;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Validaciones;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
-using ZENVEFEN.Zenrolix.PrendarioModel.PA;
 using ZENVEFEN.Zenrolix.PrendarioModel;
 using Ultimus.Interfaces;
 using Ultimus.Interfaces.UltimusForm;
 using System.Net.Mail;
 using System.Web.Configuration;
-using ZENVEFEN.Zenrolix.PrendarioModel.Prendario_Extension;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Validaciones.General;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Validaciones.Firma2;
 using System.Xml.Serialization;
 using Ultimus.Utilitarios;
 using System.Data.SqlClient;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Services;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Services;
 using System.Data.SqlTypes;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.Controllers

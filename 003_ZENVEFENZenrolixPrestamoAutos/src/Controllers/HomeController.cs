@@ -3,8 +3,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Web.Mvc;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Validaciones;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 using Ultimus.Interfaces;
 using Ultimus.Interfaces.UltimusForm;

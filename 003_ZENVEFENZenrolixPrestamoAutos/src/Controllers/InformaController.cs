@@ -1,12 +1,6 @@
 using System;
 using System.Web;
 using System.Web.Mvc;
-using ZENVEFEN.Zenrolix.PrendarioModel.Prendario_Extension;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Services;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Validaciones;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Validaciones.CorporativoServices;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models.Validaciones.General;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Services;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.Controllers
 {

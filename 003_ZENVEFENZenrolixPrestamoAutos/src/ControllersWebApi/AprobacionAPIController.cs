@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web.Http;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Utilitarios;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {

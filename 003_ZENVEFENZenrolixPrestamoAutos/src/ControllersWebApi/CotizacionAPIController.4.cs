@@ -10,6 +10,10 @@ using Newtonsoft.Json;
 using System.Web.SessionState;
 using System.Net.Http.Headers;
 using System.Data.Entity;
+using TipoVehiculo = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumTipoVehiculo;
+using TipoDeduccion = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumTipoDeduccion;
+using Aseguradoras = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumAseguradora;
+using TiposGracia = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumGracia;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {

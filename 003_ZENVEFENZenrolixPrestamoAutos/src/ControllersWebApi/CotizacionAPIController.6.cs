@@ -1,18 +1,11 @@
-using ZENVEFEN.Zenrolix.ServicioParametrizacion;
-using ZENVEFEN.Zenrolix.PrestamoAutos.ServicioPrestamoAutos;
 using System;
-using ServicioParametrizacion = ZENVEFEN.Zenrolix.ServicioParametrizacion;
 using System.Web.Http;
 using System.Collections.Generic;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Util;
-using Entities = ZENVEFEN.Zenrolix.PrestamoAutos.ServicioPrestamoAutos.Entities;
 using ZENVEFEN.Zenrolix.PrendarioModel;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Model.Islamica;
 using NLog;
 using Ultimus.Utilitarios;
 using System.Text;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Implementation.ServicioPrestamoAutos;
 using System.Linq;
 using Newtonsoft.Json;
 
@@ -106,7 +99,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     }
                 }
 
-                foreach (Prendario.ProgramaCrediticioCondicionesTasa oProgCredCondicionesTasa in request.OrderBy(e => e.Periodo)) 
+                foreach (PrendarioModel.Prendario.ProgramaCrediticioCondicionesTasa oProgCredCondicionesTasa in request.OrderBy(e => e.Periodo)) 
                 {
                     string strPlazoMes = "";
                     int NumberMonths = 0;

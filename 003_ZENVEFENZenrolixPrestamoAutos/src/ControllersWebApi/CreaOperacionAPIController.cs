@@ -166,7 +166,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                 JsonResponseBase resp = new JsonResponseBase();
                                 FormaDesembolso data = new FormaDesembolso();
                                 data.IdSolicitud = IdSolicitud;
-                                var cuentaAgencia = db.CuentaAgencia.Where(q => q.IdMoneda == ret.IdMoneda && q.IdTipoFuncionalidadCuenta == (int)TipoFuncionalidadCuentaEnum.SEGURO && q.Estado == true).FirstOrDefault();
+                                var cuentaAgencia = db.CuentaAgencia.Where(q => q.IdMoneda == ret.IdMoneda && q.IdTipoFuncionalidadCuenta == (int)EnumFuncionalidadCuenta.CuentaPolizaVehiculo && q.Estado == true).FirstOrDefault();
 
                                 var tfd = db.TipoFormaDesembolso.Where(q => q.IdMoneda == ret.IdMoneda && q.Tipo == cuentaAgencia.TipoCuenta && q.Estado == true).FirstOrDefault();
 
@@ -844,7 +844,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 _gac = new GlobalAPIController();
                 using (PrendarioContext db = new PrendarioContext())
                 {
-                    if (_model.IdDecision.Trim() == Convert.ToString((int)DecisionEnum.APROBAR))
+                    if (_model.IdDecision.Trim() == Convert.ToString((int)EnumDecision.Aprobar))
                     {
                         var solicitud = db.Solicitud.Where(e => e.IdSolicitud == _model.IdSolicitud).FirstOrDefault();
                         solicitud.AplicaIntegracionConCartera = solicitud.AplicaIntegracionConCartera != null ? solicitud.AplicaIntegracionConCartera : false;

@@ -1,5 +1,4 @@
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Utilitarios;
 using Newtonsoft.Json;
 using NLog;
 using System;
@@ -8,13 +7,14 @@ using System.Data.Entity;
 using System.Linq;
 using System.Net.Http;
 using System.Web.Http;
-using ZENVEFEN.Zenrolix.PrestamoAutos.WCFPersonas;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 using System.Security.Cryptography.X509Certificates;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Clases;
 using System.ServiceModel;
 using ZENVEFEN.Zenrolix.PrestamoAutos.WCFDocumentos;
 using System.Data.SqlClient;
+using TipoAseguradora = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumAseguradora;
+using TipoRubroSeguro = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumTipoRubroSeguro;
+using TipoSolicitante = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumTipoSolicitante;
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {
     public partial class DocumentosAPIController : ApiController

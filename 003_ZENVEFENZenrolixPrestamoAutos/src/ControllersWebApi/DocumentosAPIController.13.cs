@@ -10,10 +10,7 @@ using Ultimus.Utilitarios;
 using NLog;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Commons;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Commons.Model;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Exceptions;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Models;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {

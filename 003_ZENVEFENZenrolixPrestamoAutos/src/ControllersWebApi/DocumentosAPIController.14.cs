@@ -10,7 +10,6 @@ using System.Web.Http;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 using ZENVEFEN.Zenrolix.PrestamoAutos.WCFDocumentos;
-using Utilitarios;
 
 #endregion
 

@@ -7,9 +7,9 @@ using System.Web;
 using System.Web.Http;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Servicios.WcfDocumentos;
 using ZENVEFEN.Zenrolix.PrestamoAutos.WCFDocumentos;
 using Ultimus.Utilitarios;
+using TipoMoneda = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumMoneda;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {

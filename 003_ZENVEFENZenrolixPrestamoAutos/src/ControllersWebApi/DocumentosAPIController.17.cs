@@ -8,6 +8,7 @@ using System.Net;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 using ZENVEFEN.Zenrolix.PrestamoAutos.WCFAttachmentService;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
+using TipoTipoIdentificacion = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumTipoIdentificacion;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {

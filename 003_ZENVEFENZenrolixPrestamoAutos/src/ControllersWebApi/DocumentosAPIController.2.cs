@@ -7,6 +7,7 @@ using System.Text;
 using System.Web.Http;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 using ZENVEFEN.Zenrolix.PrestamoAutos.WCFDocumentos;
+using ZENVEFEN.Zenrolix.PrestamoAutos.CoreComponents;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi

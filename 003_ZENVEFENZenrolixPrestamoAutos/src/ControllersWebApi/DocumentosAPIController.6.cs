@@ -9,6 +9,7 @@ using System.Web.Http;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 using ZENVEFEN.Zenrolix.PrestamoAutos.WCFDocumentos;
+using Periodo = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumPeriodoTasa;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {

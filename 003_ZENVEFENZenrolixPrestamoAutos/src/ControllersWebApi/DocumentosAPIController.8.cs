@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Web.Http;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Commons;
-using ZENVEFEN.Zenrolix.PrestamoAutos.DTOs;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 using ZENVEFEN.Zenrolix.PrestamoAutos.WCFDocumentos;
 using Cliente = ZENVEFEN.Zenrolix.PrendarioModel.Prendario.Cliente;

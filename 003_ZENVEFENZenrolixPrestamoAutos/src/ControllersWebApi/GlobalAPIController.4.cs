@@ -16,7 +16,7 @@ using Ultimus.Interfaces.UltimusForm;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {
-    public class GlobalAPIController : ApiController
+    public partial class GlobalAPIController : ApiController
     {
         LogFile log = new LogFile();
 
@@ -277,7 +277,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     /*-- /APLICAMOS LOS TIMEOUT A LAS PROPIEDAS DURANTE EL ENVIO --*/
                     HttpTransportSecurity httpTransport = new HttpTransportSecurity();
                     httpTransport.ClientCredentialType = HttpClientCredentialType.None;
-                    binding.Security.Transport = httpTransport;
+                    binding.Security.Transport.ClientCredentialType = httpTransport.ClientCredentialType;
                     string endpointUrl = new ObtieneParametros().GetValueKeyRegedit("UltimusIntegrationLayerUrl", false);
 
                     EndpointAddress endpointAddress = new EndpointAddress(endpointUrl);

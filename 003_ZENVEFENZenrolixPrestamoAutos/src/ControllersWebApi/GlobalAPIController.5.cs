@@ -354,16 +354,16 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 
                         log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Flag 1");
 
-                        response.NoOperacion = xmlActivacion.selectSingleNode("Resultado").childNodes.item(0).childNodes.item(0).childNodes.item(0).selectSingleNode("num_operacion").text;
-                        response.FechaInicioPrestamo = StringToDateTime(xmlActivacion.selectSingleNode("Resultado").childNodes.item(0).childNodes.item(0).childNodes.item(0).selectSingleNode("fecha_inicio").text,1);
-                        response.FechaRegeneracion = StringToDateTime(xmlActivacion.selectSingleNode("Resultado").childNodes.item(0).childNodes.item(0).childNodes.item(0).selectSingleNode("fecha_inicio").text, 1);
-                        response.FechaFinPrestamo = StringToDateTime(xmlActivacion.selectSingleNode("Resultado").childNodes.item(0).childNodes.item(0).childNodes.item(0).selectSingleNode("fecha_vencim").text, 1);
-                        response.FechaPrimerPagoCapital = StringToDateTime(xmlActivacion.selectSingleNode("Resultado").childNodes.item(0).childNodes.item(0).childNodes.item(0).selectSingleNode("fe_1_pago_cap").text, 1);
-                        response.FechaPrimerPagoInteres = StringToDateTime(xmlActivacion.selectSingleNode("Resultado").childNodes.item(0).childNodes.item(0).childNodes.item(0).selectSingleNode("fe_1_pago_int").text, 1);
-                        response.NumCuotas = StringToInteger(xmlActivacion.selectSingleNode("Resultado").childNodes.item(0).childNodes.item(0).childNodes.item(0).selectSingleNode("num_cuotas").text);
-                        response.PlazoEnDias = StringToInteger(xmlActivacion.selectSingleNode("Resultado").childNodes.item(0).childNodes.item(0).childNodes.item(0).selectSingleNode("plazo_dias").text);
-                        response.NumeroOperacionesVigentes = StringToInteger(xmlActivacion.selectSingleNode("Resultado").childNodes.item(0).childNodes.item(0).childNodes.item(0).selectSingleNode("nu_ope_vigentes").text);
-                        response.MontoDesembolso = StringToDecimal(xmlActivacion.selectSingleNode("Resultado").childNodes.item(0).childNodes.item(0).childNodes.item(0).selectSingleNode("monto_desembolso").text);
+                        response.NoOperacion = xmlActivacion.selectSingleNode("Resultado").childNodes[0].childNodes[0].childNodes[0].selectSingleNode("num_operacion").text;
+                        response.FechaInicioPrestamo = StringToDateTime(xmlActivacion.selectSingleNode("Resultado").childNodes[0].childNodes[0].childNodes[0].selectSingleNode("fecha_inicio").text,1);
+                        response.FechaRegeneracion = StringToDateTime(xmlActivacion.selectSingleNode("Resultado").childNodes[0].childNodes[0].childNodes[0].selectSingleNode("fecha_inicio").text, 1);
+                        response.FechaFinPrestamo = StringToDateTime(xmlActivacion.selectSingleNode("Resultado").childNodes[0].childNodes[0].childNodes[0].selectSingleNode("fecha_vencim").text, 1);
+                        response.FechaPrimerPagoCapital = StringToDateTime(xmlActivacion.selectSingleNode("Resultado").childNodes[0].childNodes[0].childNodes[0].selectSingleNode("fe_1_pago_cap").text, 1);
+                        response.FechaPrimerPagoInteres = StringToDateTime(xmlActivacion.selectSingleNode("Resultado").childNodes[0].childNodes[0].childNodes[0].selectSingleNode("fe_1_pago_int").text, 1);
+                        response.NumCuotas = StringToInteger(xmlActivacion.selectSingleNode("Resultado").childNodes[0].childNodes[0].childNodes[0].selectSingleNode("num_cuotas").text);
+                        response.PlazoEnDias = StringToInteger(xmlActivacion.selectSingleNode("Resultado").childNodes[0].childNodes[0].childNodes[0].selectSingleNode("plazo_dias").text);
+                        response.NumeroOperacionesVigentes = StringToInteger(xmlActivacion.selectSingleNode("Resultado").childNodes[0].childNodes[0].childNodes[0].selectSingleNode("nu_ope_vigentes").text);
+                        response.MontoDesembolso = StringToDecimal(xmlActivacion.selectSingleNode("Resultado").childNodes[0].childNodes[0].childNodes[0].selectSingleNode("monto_desembolso").text);
 
                         log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Flag 2");
 

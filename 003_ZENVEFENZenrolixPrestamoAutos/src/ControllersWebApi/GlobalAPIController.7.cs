@@ -7,6 +7,7 @@ using System.Linq;
 using System.Security;
 using System.Web.Http;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
+using PrendarioEnums = ZENVEFEN.Zenrolix.PrestamoAutos.Commons;
 
 #endregion
 
@@ -34,7 +35,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Flag 2");
                     if (cotizacion.CondicionesTasaCotizacion.Count == 1)
                     {
-                        if (cotizacion.CondicionesTasaCotizacion.First().IdTipoTasa.Value == (int)PrendarioEnums.EnumTipoTasaInteres.FIJA)
+                        if (cotizacion.CondicionesTasaCotizacion.First().IdTipoTasa.Value == (int)PrendarioEnums.EnumTipoTasa.FIJA)
                             tasaFija = true;
                     }
                     log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Flag 3");
@@ -88,7 +89,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                 else
                                 {
                                     log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Flag 9");
-                                    if (tipoTasaInteres == (int)PrendarioEnums.EnumTipoTasaInteres.FIJA)
+                                    if (tipoTasaInteres == (int)PrendarioEnums.EnumTipoTasa.FIJA)
                                     {
                                         log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Flag 10");
                                         strRequestXML = strRequestXML.Replace("<dto:porcentaje></dto:porcentaje>", string.Format("<dto:porcentaje>{0}</dto:porcentaje>", porcentaje));
@@ -118,7 +119,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                     Usuario = req.UserId
 
                                 });
-                                if (respuestaCobisCarteraPrendario.errCode == Json.TipoCodigoRespuesta.ERROR.ToString())
+                                if (respuestaCobisCarteraPrendario.errCode == PrestamoAutos.Json.TipoCodigoRespuesta.ERROR.ToString())
                                 {
                                     throw new Exception(respuestaCobisCarteraPrendario.errMessage);
                                 }
@@ -133,11 +134,11 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                         log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Flag 14");
                     }
                 }
-                response.CodigoRespuesta = Json.TipoCodigoRespuesta.EXITOSO.ToString();
+                response.CodigoRespuesta = PrestamoAutos.Json.TipoCodigoRespuesta.EXITOSO.ToString();
             }
             catch (Exception ex)
             {
-                response.CodigoRespuesta = Json.TipoCodigoRespuesta.ERROR.ToString();
+                response.CodigoRespuesta = PrestamoAutos.Json.TipoCodigoRespuesta.ERROR.ToString();
                 response.DescripcionRespuesta = ex.Message;
                 response.Alertas.Add(ex.Message);
                 log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", ex);
@@ -162,7 +163,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     {
                         log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Falg 2");
                         string numOperacion, codCliente, identificacion;
-                        if (objSolicitud.DataFaseII != null & objSolicitud.DataFaseII.Count > 0)
+                        if (objSolicitud.DataFaseII != null && objSolicitud.DataFaseII.Count > 0)
                             numOperacion = objSolicitud.DataFaseII.First().NoOperacion;
                         else
                             throw new Exception("No se pudo obtener el numero de operación, por favor contacte al Administrador del Sistema.");
@@ -193,7 +194,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                     Usuario = req.UserId
                                 });
                                 log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Falg 7");
-                                if (respuestaCobisCarteraPrendario.errCode == Json.TipoCodigoRespuesta.ERROR.ToString())
+                                if (respuestaCobisCarteraPrendario.errCode == PrestamoAutos.Json.TipoCodigoRespuesta.ERROR.ToString())
                                 {
                                     throw new Exception(respuestaCobisCarteraPrendario.errMessage);
                                 }
@@ -208,11 +209,11 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     }
                 }
                 log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Falg 9");
-                response.CodigoRespuesta = Json.TipoCodigoRespuesta.EXITOSO.ToString();
+                response.CodigoRespuesta = PrestamoAutos.Json.TipoCodigoRespuesta.EXITOSO.ToString();
             }
             catch (Exception ex)
             {
-                response.CodigoRespuesta = Json.TipoCodigoRespuesta.ERROR.ToString();
+                response.CodigoRespuesta = PrestamoAutos.Json.TipoCodigoRespuesta.ERROR.ToString();
                 response.DescripcionRespuesta = ex.Message;
                 response.Alertas.Add(ex.Message);
                 log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", ex);
@@ -298,7 +299,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                     Usuario = req.UserId,
                                     TipoSeguro = tipoRubro
                                 });
-                                if (respuestaCobisCarteraPrendario.errCode == Json.TipoCodigoRespuesta.ERROR.ToString())
+                                if (respuestaCobisCarteraPrendario.errCode == PrestamoAutos.Json.TipoCodigoRespuesta.ERROR.ToString())
                                 {
                                     throw new Exception(respuestaCobisCarteraPrendario.errMessage);
                                 }
@@ -310,11 +311,11 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                         }
                     }
                 }
-                response.CodigoRespuesta = Json.TipoCodigoRespuesta.EXITOSO.ToString();
+                response.CodigoRespuesta = PrestamoAutos.Json.TipoCodigoRespuesta.EXITOSO.ToString();
             }
             catch (Exception ex)
             {
-                response.CodigoRespuesta = Json.TipoCodigoRespuesta.ERROR.ToString();
+                response.CodigoRespuesta = PrestamoAutos.Json.TipoCodigoRespuesta.ERROR.ToString();
                 response.DescripcionRespuesta = ex.Message;
                 response.Alertas.Add(ex.Message);
                 log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", ex);

@@ -15,7 +15,6 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {
     public partial class GlobalAPIController : ApiController
     {
-        LogFile log = new LogFile();
 
         #region Calculo del endeudamiento
         [HttpGet]

@@ -6,7 +6,6 @@ using System.Web.Http;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Commons;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
-using Ultimus.Exceptions;
 using Ultimus.Interfaces;
 using Ultimus.Interfaces.UltimusForm;
 using Ultimus.Utilitarios;
@@ -15,7 +14,6 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {
     public partial class GlobalAPIController : ApiController
     {
-        private LogFile log;
 
         [HttpGet]
         public FormSettingsJSON GetControlsSettings(string keyfiltro, string keyformulario)

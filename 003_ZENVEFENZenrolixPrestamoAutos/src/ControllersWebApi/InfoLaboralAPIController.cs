@@ -11,6 +11,7 @@ using System.Text;
 using System.Data.Entity.Validation;
 using System.Xml;
 using System.Data.Entity;
+using EnumeradorTipoSolicitante = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumTipoSolicitante;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {

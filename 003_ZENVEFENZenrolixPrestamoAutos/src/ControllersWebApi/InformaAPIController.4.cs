@@ -17,10 +17,6 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
     /// </summary>
     public partial class InformaAPIController : ApiController
     {
-        /// <summary>
-        /// The log
-        /// </summary>
-        private LogFile log;
 
         /// <summary>
         /// Turns null into an empty string and escapes the XML special characters, so free-text

@@ -7,9 +7,7 @@ using System.Web;
 using System.Web.Http;
 using System.Data.Entity;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Utilidades;
 using Ultimus.Utilitarios;
-using Utilidades.HelperSoap;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi

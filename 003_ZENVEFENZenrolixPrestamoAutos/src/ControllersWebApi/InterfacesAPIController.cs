@@ -7,7 +7,6 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.WCFServiciosGenerales;
 using ZENVEFEN.Zenrolix.PrestamoAutos.ServiciosCobisCarteraPrendario;
 using ZENVEFEN.Zenrolix.PrestamoAutos.ServiciosCobisConsultaCliente;
 using ZENVEFEN.Zenrolix.PrestamoAutos.ServiciosCobisConsultaGeneral;
-using ZENVEFEN.Zenrolix.PrestamoAutos.ServiciosCobisConsultaVehiculo;
 
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Web.Http;
 using Ultimus.Utilitarios;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Bl;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Bl.Json;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi

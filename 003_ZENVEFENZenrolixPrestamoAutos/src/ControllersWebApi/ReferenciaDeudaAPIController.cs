@@ -12,6 +12,8 @@ using System.Net.Http.Headers;
 using System.Net.Http;
 using Newtonsoft.Json;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
+using Moneda = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumMoneda;
+using TipoSolicitante = ZENVEFEN.Zenrolix.PrestamoAutos.Commons.EnumTipoSolicitante;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 {

@@ -6,9 +6,7 @@ using System.Web.Http;
 using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 using System.Data.Entity;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Core.CapaNegocios;
 using Newtonsoft.Json;
-using ZENVEFEN.Zenrolix.PrestamoAutos.Json.WebService;
 using Ultimus.Utilitarios;
 
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi

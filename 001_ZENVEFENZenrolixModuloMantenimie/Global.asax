@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="ZENVEFEN.Zenrolix.ModuloMantenimiento.MvcApplication" Language="C#" %>

@@ -1,0 +1,16 @@
+using System.Web.Http;
+using System.Web.Mvc;
+using System.Web.Routing;
+
+namespace ZENVEFEN.Zenrolix.ModuloMantenimiento
+{
+    public class MvcApplication : System.Web.HttpApplication
+    {
+        protected void Application_Start()
+        {
+            // The Web API route goes first, so api/... never falls into the MVC default route.
+            GlobalConfiguration.Configure(WebApiConfig.Register);
+            RouteConfig.RegisterRoutes(RouteTable.Routes);
+        }
+    }
+}

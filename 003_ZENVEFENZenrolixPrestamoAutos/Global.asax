@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="ZENVEFEN.Zenrolix.PrestamoAutos.MvcApplication" Language="C#" %>

@@ -1,0 +1,18 @@
+using System.Web.Mvc;
+using System.Web.Routing;
+
+namespace ZENVEFEN.Zenrolix.PrestamoAutos.App_Start
+{
+    public static class RouteConfig
+    {
+        public static void RegisterRoutes(RouteCollection routes)
+        {
+            routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
+            // Home/Index is where the BPM opens a task.
+            routes.MapRoute(
+                name: "Default",
+                url: "{controller}/{action}/{id}",
+                defaults: new { controller = "Home", action = "Index", id = UrlParameter.Optional });
+        }
+    }
+}

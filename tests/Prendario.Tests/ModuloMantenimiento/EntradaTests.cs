@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using Ultimus.StandIn;
+using Ultimus.Utilitarios;
+using Xunit;
+using ZENVEFEN.Zenrolix.ModuloMantenimiento.Commons;
+using ZENVEFEN.Zenrolix.ModuloMantenimiento.Controllers;
+using ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi;
+using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
+
+namespace Prendario.Tests.ModuloMantenimiento
+{
+    /// <summary>M1-M3: entering from a BPM task, the catalogue menu, sign-in and form settings.</summary>
+    [Collection("db")]
+    public class EntradaTests
+    {
+        [Fact]
+        public void HomeOpensTheFormOfTheTaskStepWithTheTaskValuesEncrypted()
+        {
+            // Under Mono a System.Web cookie (or HttpUtility) switches its AppDomain to the web configuration, and the
+            // test's appSettings are lost from then on; so the task is opened in an AppDomain of its own.
+            AppDomain domain = AppDomain.CreateDomain("home", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                var home = (Home)domain.CreateInstanceAndUnwrap(typeof(Home).Assembly.FullName, typeof(Home).FullName);
+                string url = home.AbrirTarea("PRENDARIO/admin");
+                Assert.StartsWith("~/Mantenimiento/Index?UserID=", url);
+                var query = url.Split('?')[1].Split('&').Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1]);
+                Assert.Equal("PRENDARIO/admin", new Crypt().DecryptString(query["UserID"]));
+                Assert.Equal("Mantenimiento", new Crypt().DecryptString(query["Step"]));
+                Assert.Equal("5", new Crypt().DecryptString(new HomeController().Encrypt(5)));
+            }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        /// <summary>Home/Index with the task's cookies, on a request, response and session of its own.</summary>
+        public class Home : MarshalByRefObject
+        {
+            public string AbrirTarea(string usuario)
+            {
+                var tarea = UltimusStore.Begin(UltimusStore.Folder, "ModuloMantenimiento", "Mantenimiento", usuario);
+                var http = new Http();
+                http.Request.Cookies.Add(new HttpCookie("UserID", tarea.User));
+                http.Request.Cookies.Add(new HttpCookie("TaskID", tarea.TaskId));
+                var home = new HomeController();
+                home.ControllerContext = new ControllerContext(http, new RouteData(), home);
+                return ((RedirectResult)home.Index()).Url;
+            }
+        }
+
+        /// <summary>The request cookies, response cookies and session that Home/Index uses.</summary>
+        private class Http : HttpContextBase
+        {
+            private readonly Req req = new Req();
+            private readonly Resp resp = new Resp();
+            private readonly Sesion sesion = new Sesion();
+            public override HttpRequestBase Request { get { return req; } }
+            public override HttpResponseBase Response { get { return resp; } }
+            public override HttpSessionStateBase Session { get { return sesion; } }
+            private class Req : HttpRequestBase
+            {
+                private readonly HttpCookieCollection cookies = new HttpCookieCollection();
+                public override HttpCookieCollection Cookies { get { return cookies; } }
+            }
+            private class Resp : HttpResponseBase
+            {
+                private readonly HttpCookieCollection cookies = new HttpCookieCollection();
+                public override HttpCookieCollection Cookies { get { return cookies; } }
+            }
+            private class Sesion : HttpSessionStateBase
+            {
+                private readonly Dictionary<string, object> valores = new Dictionary<string, object>();
+                public override object this[string name]
+                {
+                    get { object v; return valores.TryGetValue(name, out v) ? v : null; }
+                    set { valores[name] = value; }
+                }
+            }
+        }
+
+        [Fact]
+        public void TheMenuListsOnlyTheActiveCatalogues()
+        {
+            using (var db = new PrendarioContext())
+            {
+                db.MantenimientoCatalogos.Add(new MantenimientoCatalogos { Catalogo = "Retirado", Vista = "Retirado/Retirado", Estado = false });
+                db.SaveChanges();
+            }
+            var menu = new MantenimientoAPIController().ObtenerMantenimientoCatalogos();
+            Assert.Contains(menu, m => m.Vista == "Moneda/Moneda");
+            Assert.DoesNotContain(menu, m => m.Catalogo == "Retirado");
+        }
+
+        [Theory]
+        [InlineData("admin", true)]
+        [InlineData("otra", false)]
+        public void SignInChecksThePasswordAndGivesTheSignaturePath(string contrasena, bool autenticado)
+        {
+            var resultado = new GlobalAPIController().UserAutenticate(new CredencialesUsuario { Usuario = "PRENDARIO/admin", Contrasena = contrasena });
+            Assert.Equal(autenticado, resultado.Autenticado);
+            Assert.Equal("admin.png", resultado.RutaFirma);
+        }
+
+        [Fact]
+        public void AFormGetsItsControlSettings()
+        {
+            var settings = new GlobalAPIController().GetControlsSettings("filtro", "Moneda");
+            Assert.Equal("Moneda", settings.KeyFormulario);
+            Assert.Equal("{}", settings.Settings);
+        }
+    }
+}
