@@ -58,7 +58,8 @@ http {
 CONF
 
 # LD_LIBRARY_PATH: ASP.NET runs shadow copies of bin/, so SQLite.Interop.dll is found through it.
-# MONO_IOMAP: document templates named with backslashes (003).
+# MONO_IOMAP: document templates named with backslashes (003), read relative to the site folder, the working folder.
+cd "$SITE"
 LD_LIBRARY_PATH="$SITE/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}" MONO_IOMAP=all nohup fastcgi-mono-server4 --applications=/:"$SITE" --socket=tcp:127.0.0.1:$FCGI \
   --logfile="$TMP/fastcgi.log" --loglevels=Standard >"$TMP/fastcgi.out" 2>&1 &
 echo $! > "$TMP/fastcgi.pid"

@@ -23,8 +23,11 @@ namespace Ultimus.Interfaces.UltimusIntegration
 
     public class UltimusIntegrationClient : ClientBase<IUltimusIntegration>
     {
+        // The binding given is not used: nothing goes over the wire, and under Mono closing a client built on a
+        // WSHttpBinding (as GlobalAPI.Enviar builds it) leaves an ambient System.Transactions transaction on the thread,
+        // which the caller's later database writes would enlist in and lose.
         public UltimusIntegrationClient(Binding binding, EndpointAddress remoteAddress)
-            : base(binding, remoteAddress)
+            : base(new BasicHttpBinding(), remoteAddress)
         {
         }
 

@@ -17,8 +17,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
         // Names used by ReferenciaDeudaAPIController and DocumentosAPIController.11.
         CoDeudor = Codeudor,
         TOMADOR = Deudor,
-        // The applicant of InfoLaboralAPIController's income table is the debtor.
-        Solicitante = Deudor,
+        // The co-applicant whose income InfoLaboralAPIController unifies with the debtor's.
+        Solicitante = Codeudor,
         CODEUDOR = Codeudor,
         // No lessor role exists among the applicant types 1 to 7, so no applicant has this value.
         ARRENDANTE = 8

@@ -95,7 +95,7 @@ public partial class AprobacionAPIController : ApiController
                 int IdEtapa = context.Etapas.Where(x => x.DescripcionEtapa.Trim() == etapa).FirstOrDefault().IdEtapa;
 
                 ans.historialDecision = context.HistorialDecision.Include(e => e.Etapas).Include(e => e.Motivo).Include(e => e.Decision)
-                .Where(x => x.IdSolicitud == NoSolicitud).GroupBy(x => x.IdEtapa).Select(r => r.Where(e => e.IdHistorialDecision == r.Max(d => d.IdHistorialDecision)).FirstOrDefault()).ToList();
+                .Where(x => x.IdSolicitud == NoSolicitud).AsEnumerable().GroupBy(x => x.IdEtapa).Select(r => r.Where(e => e.IdHistorialDecision == r.Max(d => d.IdHistorialDecision)).FirstOrDefault()).ToList();
 
 				foreach(var item in ans.historialDecision){
 					item.Etapas = context.Etapas.Where(h => h.IdEtapa == item.IdEtapa).FirstOrDefault();

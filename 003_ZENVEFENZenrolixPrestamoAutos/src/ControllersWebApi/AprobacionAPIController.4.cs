@@ -60,7 +60,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     bool alertaEnvioCorreo = false;    //para la alerta en el final
                     string correo = string.Empty;   //para la alerta en el final
 
-                    if (int.Parse(_model.IdDecision) == 1 && (_model.Step.ToUpper() == "AU_Aprobacion_1".ToUpper() || _model.Step.ToUpper() == "AU_Aprobacion_2".ToUpper() || _model.Step.ToUpper() == "AU_Vb_Modif_Caratula".ToUpper()))
+                    bool esAprobacion = int.Parse(_model.IdDecision) == 1 && (_model.Step.ToUpper() == "AU_Aprobacion_1".ToUpper() || _model.Step.ToUpper() == "AU_Aprobacion_2".ToUpper() || _model.Step.ToUpper() == "AU_Vb_Modif_Caratula".ToUpper());
+                    if (esAprobacion)
                     {
                         // ahora obtener el correo del deudor principal 
                         //hacer un try cath para que el error de lanze pero se grabe, puesto que la aprobacion es mas impòrtante
@@ -135,7 +136,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 
                     if (alertaEnvioCorreo)
                         _response.Alertas.Add(string.Format("Alerta: Se envió el correo de aprobación al deudor: {0}.", correo));
-                    else
+                    else if (esAprobacion)
                         _response.Alertas.Add("Alerta: No se pudo enviar el correo de aprobación al deudor!");
 
                 }

@@ -56,6 +56,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirCartaAprobacion(IdSolicitud);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -72,6 +74,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirCaratulaCredito(IdSolicitud, TipoCambio);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -91,6 +95,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirAutorizacionExclusionFlotillaINS(IdSolicitud);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -107,6 +113,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirCartaDescriptivaPolizaINS(IdCotizacion);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -123,6 +131,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirSolicitudINS(IdSolicitud);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -139,6 +149,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirDeberInformacionINS(IdCotizacion);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -155,6 +167,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirComprobanteEntregaDocumentosINS(IdCotizacion);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -171,6 +185,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirSolicitudInclusionVidaINS(IdSolicitud);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -186,7 +202,9 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             JsonDocumentoResponse response = new JsonDocumentoResponse();
             try
             {
-                response = ImprimirAutorizacionConsultaExpedienteINS(IdCotizacion);
+                response = ImprimirAutorizacionConsultaExpedienteINS(IdSolicitud);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -203,6 +221,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirSolicitudInclusionDesempleoINS(IdSolicitud);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -223,6 +243,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirCartaDescriptivaPolizaMAPFRE(IdCotizacion);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -239,6 +261,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirCartaExclusionFlotillaMAPFRE(IdSolicitud);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -255,6 +279,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirSolicitudMAPFRE(IdSolicitud,TipoCambio);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -274,6 +300,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirSolicitudDS(IdSolicitud);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -291,6 +319,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 response = ImprimirDocumentoPrendaDinamico(IdCotizacion, 2);
+                if (response.CodigoRespuesta == TipoCodigoRespuesta.EXITOSO.ToString())
+                    AdjuntarDocumento(response.url, Path.GetFileName(response.path), process, IdSolicitud);
             }
             catch (Exception ex)
             {
@@ -304,7 +334,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
         {
             byte[] fileData;
 
-            var req = WebRequest.Create(url);
+            var req = WebRequest.Create(new Uri(new Uri(Url.Content("~/")), url));
             using (var stream = new StreamReader(req.GetResponse().GetResponseStream()))
             {
                 using (var ms = new MemoryStream())

@@ -403,12 +403,12 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     {
                         string sht = tasasCot.First().PeriodoReajuste.Descripcion.ToLower();
                         string SHT = TipoTasaReferenciaDescripcion(tasasCot.First().TipoTasaReferencia.Descripcion);
-                        string SHTM = NL.Convertir(System.Convert.ToString(tasasCot.First().TasaReferencia), false).ToUpper();
+                        string SHTM = NL.Convertir(System.Convert.ToString(tasasCot.First().Spread), false).ToUpper();
                         string Tasa__ = NL.Convertir(System.Convert.ToString(tasasCot.First().TasaMinima), false).ToUpper();
                         string isISbIS = NL.Convertir(System.Convert.ToString(tasasCot.First().PlazoMeses + 1), false).ToUpper();
                         string Per = tasasCot.ElementAt(1).PeriodoReajuste.Descripcion.ToLower();
                         string iSbIS = TipoTasaReferenciaDescripcion(tasasCot.ElementAt(1).TipoTasaReferencia.Descripcion);
-                        string iSbISIS = NL.Convertir(System.Convert.ToString(tasasCot.ElementAt(1).TasaReferencia), false).ToUpper();
+                        string iSbISIS = NL.Convertir(System.Convert.ToString(tasasCot.ElementAt(1).Spread), false).ToUpper();
                         string Taza___ = NL.Convertir(System.Convert.ToString(tasasCot.ElementAt(1).TasaMinima), false).ToUpper();
                         Tercero.AppendFormat("El Deudor pagar\u00e1 intereses corrientes calculados desde el d\u00eda del desembolso a una tasa de inter\u00e9s corriente pactada y aceptada entre Deudor y Acreedor, variable, revisable y ajustable {0}mente equivalente a la Tasa {1} vigente en la fecha del c\u00e1lculo, m\u00e1s {2} puntos porcentuales anuales, esta tasa nunca podr\u00e1 ser inferior a {3} por ciento.",
                         sht, SHT, SHTM, Tasa__);

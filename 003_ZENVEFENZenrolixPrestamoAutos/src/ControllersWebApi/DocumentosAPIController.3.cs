@@ -172,7 +172,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             {
                 using (var context = new EntityData.PrendarioContext())
                 {
-                    var entityCot = context.Cotizacion.Where(q => q.IdCotizacion == id).FirstOrDefault();
+                    var entityCot = context.Cotizacion.Include("Moneda").Include("EjecutivoCotizacion").Where(q => q.IdCotizacion == id).FirstOrDefault();
                     if (entityCot != null)
                     {
 
@@ -235,7 +235,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                             {
                             }
 
-                            var entityReal = context.Solicitud.Where(q => q.IdCotizacion == id).FirstOrDefault();
+                            var entityReal = context.Solicitud.Include("Solicitante.Cliente.TelefonoCliente").Where(q => q.IdCotizacion == id).FirstOrDefault();
                             if (entityReal != null)    
                             {
                                 var entityTit = entityReal.Solicitante.FirstOrDefault();

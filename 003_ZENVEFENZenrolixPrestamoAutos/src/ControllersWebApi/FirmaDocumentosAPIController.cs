@@ -157,6 +157,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Flaq 9");
 
                     GlobalAPIController gapi = new GlobalAPIController();
+                    ((JsonEnviarCotizacion)_model).IdSolicitud = _model.IdSolicitud; // JsonEnviarInforma.IdSolicitud hides the one Enviar reads
                     result = gapi.Enviar(_model);
                 }
             }

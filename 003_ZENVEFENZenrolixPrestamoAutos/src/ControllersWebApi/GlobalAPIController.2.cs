@@ -35,7 +35,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     // no longer be translated to SQL.
                     listaNivelEducacion = contexto.NivelEducacion
                         .Where(string.IsNullOrWhiteSpace(filtro) ? (Expression<Func<NivelEducacion, bool>>)(t => (t.Estado == true)) : t => (t.Estado == true && t.Descripcion.Trim().ToLower().Contains(filtro.Trim().ToLower()) == true))
-                        .Select(t => new JsonCatalogos { codigo = t.IdNivelEducacion.ToString(), descripcion = t.Descripcion }).ToList();
+                        // The SQLite provider leaves int.ToString() untranslated, so the projection runs in memory.
+                        .AsEnumerable().Select(t => new JsonCatalogos { codigo = t.IdNivelEducacion.ToString(), descripcion = t.Descripcion }).ToList();
                 }
             }
             catch (Exception e)
@@ -91,7 +92,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 {
                     listaCondicionVivienda = contexto.CondicionVivienda
                         .Where(string.IsNullOrWhiteSpace(filtro) ? (Expression<Func<CondicionVivienda, bool>>)(t => (t.Estado == true)) : t => (t.Estado == true && t.Descripcion.Trim().ToLower().Contains(filtro.Trim().ToLower()) == true))
-                        .Select(t => new JsonCatalogos { codigo = t.IdCondicionVivienda.ToString(), descripcion = t.Descripcion }).ToList();
+                        // The SQLite provider leaves int.ToString() untranslated, so the projection runs in memory.
+                        .AsEnumerable().Select(t => new JsonCatalogos { codigo = t.IdCondicionVivienda.ToString(), descripcion = t.Descripcion }).ToList();
                 }
             }
             catch (Exception e)

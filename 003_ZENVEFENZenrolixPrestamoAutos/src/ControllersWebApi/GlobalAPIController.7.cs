@@ -240,7 +240,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     {
                         log.EscribirArchivo("ZENVEFEN.Zenrolix.PrestamoAutos", "Flag 3");
                         string numOperacion;
-                        if (objSolicitud.DataFaseII != null & objSolicitud.DataFaseII.Count > 0)
+                        if (objSolicitud.DataFaseII != null && objSolicitud.DataFaseII.Count > 0)
                             numOperacion = objSolicitud.DataFaseII.First().NoOperacion;
                         else
                             throw new Exception("No se pudo obtener el numero de operación, por favor contacte al Administrador del Sistema.");

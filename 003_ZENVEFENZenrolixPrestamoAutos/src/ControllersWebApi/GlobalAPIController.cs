@@ -406,7 +406,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                 string.IsNullOrWhiteSpace(filtro)
                                     ? modelContext.Nacionalidad.Where(t => t.Estado == true)
                                     : modelContext.Nacionalidad.Where(t => t.Estado == true && t.Pais.Trim().ToLower().Contains(filtro.Trim().ToLower()) == true)
-                                ).Select(t => new JsonCatalogos
+                                // The SQLite provider leaves int.ToString() untranslated, so the projection runs in memory.
+                                ).AsEnumerable().Select(t => new JsonCatalogos
                                 {
                                     codigo = t.IdNacionalidad.ToString(),
                                     descripcion = t.Pais
@@ -436,7 +437,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                 string.IsNullOrWhiteSpace(filtro)
                                     ? modelContext.Nacionalidad.Where(t => t.Estado == true)
                                     : modelContext.Nacionalidad.Where(t => t.Estado == true && t.Pais.Trim().ToLower().Contains(filtro.Trim().ToLower()) == true)
-                                ).Select(t => new JsonCatalogos
+                                // The SQLite provider leaves int.ToString() untranslated, so the projection runs in memory.
+                                ).AsEnumerable().Select(t => new JsonCatalogos
                                 {
                                     codigo = t.IdNacionalidad.ToString(),
                                     descripcion = t.Descripcion

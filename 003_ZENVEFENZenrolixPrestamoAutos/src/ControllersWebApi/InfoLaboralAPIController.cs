@@ -93,17 +93,15 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     }
 
                     insert = false;
-                    int idCliente = 0;
-                    int id = 0;
+                    int idCliente = Model.InformacionLaboralCliente.IdCliente;
+                    int id =
+                        ((from t in entity.TelefonoCliente where (t.IdCliente == idCliente) select t.IdTelefono).DefaultIfEmpty(0).Max()) + 1;
 
                     if (Model.Telefono != null)
                     {
                         insert = false;
-                        idCliente = Model.InformacionLaboralCliente.IdCliente;
                         TelefonoCliente telefonoTrabajo =
                             ((from t in entity.TelefonoCliente where (t.IdCliente == idCliente && t.IdTipoTelefono == "DC") select t).FirstOrDefault());
-                        id =
-                            ((from t in entity.TelefonoCliente where (t.IdCliente == idCliente) select t.IdTelefono).DefaultIfEmpty(0).Max()) + 1;
 
                         if (telefonoTrabajo == null)
                         {

@@ -181,6 +181,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     // validation, update and email steps above.
                     var ApiGlobal = new GlobalAPIController();
 
+                    ((JsonEnviarCotizacion)_model).IdSolicitud = _model.IdSolicitud; // JsonEnviarInforma.IdSolicitud hides the one Enviar reads
                     // respuesta is replaced by the forwarding result, so the alerts below are
                     // added to that object.
                     respuesta = ApiGlobal.Enviar(_model);

@@ -22,7 +22,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
         /// IdTipoSolicitante equals TipoCliente. The outcome is always returned in the metadata's
         /// CodigoRespuesta and DescripcionRespuesta, never thrown.
         /// </summary>
-        public BaseJsonMetadata ActualizarDatosMIS(int NoSolicitud, int TipoCliente, int TipoCambio, int Incident,
+        public BaseJsonMetadata ActualizarDatosMIS(int NoSolicitud, int TipoCliente, decimal TipoCambio, int Incident,
             string UserID)
         {
             XmlDocument XMLSolicitud = null;

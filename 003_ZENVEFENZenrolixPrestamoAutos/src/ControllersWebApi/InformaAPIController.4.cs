@@ -33,7 +33,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
         /// TipoCodigoRespuesta.ERROR if any step throws, so callers must check for that value
         /// before sending the result.
         /// </summary>
-        private string armarXMLSoliciante(int id,int tipocliente,int tipocambio,int incidente, Json.JsonCrearOperacion consulta)
+        private string armarXMLSoliciante(int id,int tipocliente,decimal tipocambio,int incidente, Json.JsonCrearOperacion consulta)
         {
             StringBuilder trama = new StringBuilder();
 

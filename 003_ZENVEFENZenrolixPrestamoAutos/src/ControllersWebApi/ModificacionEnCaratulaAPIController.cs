@@ -51,7 +51,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             {
                 using (var ctx = new PrendarioContext())
                 {
-                    idNuevoBeneficiarioSeguro = ctx.BeneficiarioSeguro.Max(t => t.IdBeneficiarioSeguro);
+                    idNuevoBeneficiarioSeguro = ctx.BeneficiarioSeguro.Max(t => (int?)t.IdBeneficiarioSeguro);
                     idNuevo = (!idNuevoBeneficiarioSeguro.HasValue) ? 0 : Convert.ToInt32(idNuevoBeneficiarioSeguro);
                     _model.IdBeneficiarioSeguro = (idNuevo + 1);
 

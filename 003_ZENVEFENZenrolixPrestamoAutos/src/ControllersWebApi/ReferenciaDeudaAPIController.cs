@@ -178,7 +178,6 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                         respuesta.CICPuntajeFinal = req.CICPuntajeFinal;
                     if (!string.IsNullOrEmpty(req.IdComportamientoPagoHistorico))
                         respuesta.IdComportamientoPagoHistorico = req.IdComportamientoPagoHistorico;
-                    context.Entry(respuesta).State = System.Data.Entity.EntityState.Unchanged;
                     context.Cliente.Attach(respuesta);
                     context.Entry(respuesta).State = System.Data.Entity.EntityState.Modified;
                     context.SaveChanges();
@@ -687,7 +686,6 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     {
                         cliente.CICFeActualizacion = respuesta.FechaActualizacionCIC;
                         cliente.CICDeudasRefinanciar = respuesta.DeudasRefinanciarXmlCIC;
-                        context.Entry(cliente).State = System.Data.Entity.EntityState.Unchanged;
                         context.Cliente.Attach(cliente);
                         context.Entry(cliente).State = System.Data.Entity.EntityState.Modified;
                         context.SaveChanges();

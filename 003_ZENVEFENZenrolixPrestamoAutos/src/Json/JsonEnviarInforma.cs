@@ -9,7 +9,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Json
         public  int IdSolicitud { get; set; }
         public  bool EnviarNotificacionAprobacionVendedor { get; set; }
 
-        public int TipoCambio { get; set; }
+        public decimal TipoCambio { get; set; }
         public int TipoCliente { get; set; }
 
         public int IdAseguradora { get; set; }
