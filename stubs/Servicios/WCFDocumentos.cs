@@ -2,11 +2,12 @@
 // GenerarDocumento fills HTML templates (Templates/, App.config Documentos.RutaPlantillas) and writes one .html document
 // to Documentos.RutaGenerados, answering its path (RutaFisica) and its URL path (Documentos.UrlGenerados + file name).
 // A template is found by the file name of DocumentoDB.Ruta (a Windows path of a .docx/.doc/.dot/.dotx) with .html in
-// place of its extension, in the folder Ruta names if it exists here, else anywhere under the templates folder.
+// place of its extension, in the folder Ruta names if it exists here, else anywhere under the templates folder; failing
+// that, by the name of one of Ruta's folders (the pledge contracts share "Prenda Vehículos.html").
 // Placeholders: {{name}} a field (Campo), {{tabla:name}} the rows of a table (Tabla.Puntero, Tablas or TablasAdicionales),
 // {{imagen:name}} an image (Imagen.Posicion), {{firma:name}} a signature (Firma.Posicion), and {{*}} every field, image
 // or signature sent that the template does not name. Names match without regard to case. The output is HTML whatever
-// Formato asks (FormatoSalida has only pdf); several templates, or copies, follow one another with page breaks.
+// Formato asks; several templates, or copies, follow one another with page breaks.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -197,8 +198,19 @@ namespace Servicios
             if (string.IsNullOrWhiteSpace(ruta))
                 return null;
             string local = ruta.Replace('\\', '/');
-            string nombre = (Path.GetFileNameWithoutExtension(local) + ".html").Normalize();
-            string carpetaPedida = Path.GetDirectoryName(local);
+            string encontrada = BuscarPorNombre(Path.GetFileNameWithoutExtension(local), Path.GetDirectoryName(local));
+            // The pledge contracts (a .docx for each rate type, guarantor and reference rate, all under a folder
+            // "Prenda Vehículos") share one template named after that folder.
+            for (string carpeta = Path.GetDirectoryName(local); encontrada == null && !string.IsNullOrEmpty(carpeta); carpeta = Path.GetDirectoryName(carpeta))
+                encontrada = BuscarPorNombre(Path.GetFileName(carpeta), null);
+            return encontrada;
+        }
+
+        /// <summary>The template called <paramref name="nombreSinExtension"/>.html in the folder the request names, or in
+        /// the templates folder with its sub-folders.</summary>
+        private static string BuscarPorNombre(string nombreSinExtension, string carpetaPedida)
+        {
+            string nombre = (nombreSinExtension + ".html").Normalize();
             string plantillas = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Ajuste("Documentos.RutaPlantillas", "Templates"));
             // The folder the request names is searched by itself; the templates folder with its sub-folders.
             foreach (string carpeta in new[] { carpetaPedida, plantillas })
