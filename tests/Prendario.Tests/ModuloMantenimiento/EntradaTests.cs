@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
@@ -43,42 +44,12 @@ namespace Prendario.Tests.ModuloMantenimiento
             public string AbrirTarea(string usuario)
             {
                 var tarea = UltimusStore.Begin(UltimusStore.Folder, "ModuloMantenimiento", "Mantenimiento", usuario);
-                var http = new Http();
+                var http = new Http(new NameValueCollection());
                 http.Request.Cookies.Add(new HttpCookie("UserID", tarea.User));
                 http.Request.Cookies.Add(new HttpCookie("TaskID", tarea.TaskId));
                 var home = new HomeController();
                 home.ControllerContext = new ControllerContext(http, new RouteData(), home);
                 return ((RedirectResult)home.Index()).Url;
-            }
-        }
-
-        /// <summary>The request cookies, response cookies and session that Home/Index uses.</summary>
-        private class Http : HttpContextBase
-        {
-            private readonly Req req = new Req();
-            private readonly Resp resp = new Resp();
-            private readonly Sesion sesion = new Sesion();
-            public override HttpRequestBase Request { get { return req; } }
-            public override HttpResponseBase Response { get { return resp; } }
-            public override HttpSessionStateBase Session { get { return sesion; } }
-            private class Req : HttpRequestBase
-            {
-                private readonly HttpCookieCollection cookies = new HttpCookieCollection();
-                public override HttpCookieCollection Cookies { get { return cookies; } }
-            }
-            private class Resp : HttpResponseBase
-            {
-                private readonly HttpCookieCollection cookies = new HttpCookieCollection();
-                public override HttpCookieCollection Cookies { get { return cookies; } }
-            }
-            private class Sesion : HttpSessionStateBase
-            {
-                private readonly Dictionary<string, object> valores = new Dictionary<string, object>();
-                public override object this[string name]
-                {
-                    get { object v; return valores.TryGetValue(name, out v) ? v : null; }
-                    set { valores[name] = value; }
-                }
             }
         }
 
