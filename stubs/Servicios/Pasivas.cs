@@ -16,7 +16,10 @@ namespace Servicios
                 if (string.IsNullOrWhiteSpace(req.Ente) || CoreBancario.ClientePorEnte(req.Ente.Trim()) == null)
                     return new CrearCuentaResponse { errCode = "01", errMessage = "El ente '" + req.Ente + "' no existe en el MIS." };
                 string numero = CoreBancario.Siguiente("Cuenta").ToString();
-                string moneda = string.IsNullOrWhiteSpace(req.Moneda) ? "20" : req.Moneda.Trim();
+                string codigo = string.IsNullOrWhiteSpace(req.Moneda) ? "20" : req.Moneda.Trim();
+                // The account's currency as the app numbers currencies (MonedaCuenta.<bank code> in the settings).
+                string moneda = CoreBancario.Ajuste("MonedaCuenta." + codigo);
+                if (moneda == "") moneda = codigo;
                 lock (CoreBancario.Bloqueo)
                     CoreBancario.Cuentas.Add(new XElement("Cuenta",
                         new XElement("NUMCTA", numero), new XElement("MONEDACTA", moneda), new XElement("Ente", req.Ente.Trim()),

@@ -68,6 +68,7 @@ namespace Prendario.Tests.PrestamoAutos
             Assert.Equal("EXITOSO", api.CrearCuenta(cuenta).CodigoRespuesta);   // the account exists: none is opened again
             using (var db = new PrendarioContext())
                 Assert.Matches("^[0-9]+$", db.CuentasInternas.Single(c => c.IdSolicitud == 90200 && c.CuentaNueva).Ncuenta);
+            Assert.Equal("COLONES", new GlobalAPIController().ObtenerCuenta(90200).Single().Moneda);
         }
 
         [Theory]
