@@ -7,11 +7,14 @@ INSERT INTO [TipoSolicitante] ([IdTipoSolicitante], [Descripcion], [Estado]) VAL
   (5, 'ASEGURADO DEUDOR', 1), (6, 'ASEGURADO CODEUDOR', 1), (7, 'ASEGURADO OTRO', 1);
 -- 001 ModuloMantenimiento: the catalogue menu (Vista is the page, Controller/Action) and the rows its drop-down lists offer.
 INSERT INTO [MantenimientoCatalogos] ([Catalogo], [Vista], [Estado]) VALUES
+  ('Agencias de vehículos', 'AgenciaVehiculo/AgenciaVehiculo', 1),
+  ('Marcas de vehículos', 'AgenciaVehiculo/MarcaVehiculo', 1),
   ('Agentes de seguros', 'AgenteSeguro/AgenteSeguro', 1),
   ('Años de vehículo', 'AnnoVehiculo/AnnoVehiculo', 1),
   ('Campañas', 'Campanna/Campanna', 1),
   ('Carrocerías de vehículo', 'CarroceriaVehiculo/CarroceriaVehiculo', 1),
   ('Categorías de vehículo', 'CategoriaVehiculo/CategoriaVehiculo', 1),
+  ('Condiciones de formalización', 'CondicionesFormalizacion/CondicionesFormalizacion', 1),
   ('Correos de agencia', 'CorreoAgencia/CorreoAgencia', 1),
   ('Cuentas de agencia', 'CuentaAgencia/CuentaAgencia', 1),
   ('Estilos de vehículo', 'Estilo/Estilo', 1),
