@@ -169,6 +169,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 {
                     response.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
                     response.DescripcionRespuesta = "Falta el id del cliente";
+                    return response;
                 }
 
                 using (PrendarioContext context = new PrendarioContext())
@@ -215,6 +216,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 {
                     response.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
                     response.DescripcionRespuesta = "Falta el id del deudor";
+                    return response;
                 }
 
                 using (PrendarioContext context = new PrendarioContext())
@@ -265,6 +267,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 {
                     response.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
                     response.DescripcionRespuesta = "Falta el id del deudor";
+                    return response;
                 }
 
                 using (PrendarioContext context = new PrendarioContext())

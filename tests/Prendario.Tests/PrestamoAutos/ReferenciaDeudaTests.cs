@@ -81,5 +81,19 @@ namespace Prendario.Tests.PrestamoAutos
             Assert.Equal("1", api.EvaluarDeudasCIC(60312, "0106660312", 0, Solicitud6.Proceso, 60312, "1", "N", "N").ResultadoEvaluacionCIC);
             Assert.Equal("2", api.EvaluarDeudasCIC(60312, "0106660312", 0, Solicitud6.Proceso, 60312, "1", "N", "S").ResultadoEvaluacionCIC);
         }
+
+        [Fact]
+        public void Guardar_SinIdDelClienteEsErrorYNoGuardaNada()
+        {
+            var api = new ReferenciaDeudaAPIController();
+            BaseJsonMetadata puntajes = api.GuardarPuntajes(new Cliente { CICPuntajeFinal = 1m });
+            JsonGuardarParticipanteResponse actual = api.GuardarSituacionActual(new SituacionActual { IdSolicitud = 60321, IdOperacion = "OP-X" }),
+                historica = api.GuardarSituacionHistorica(new SituacionHistorica { IdSolicitud = 60321, IdOperacion = "OP-X" });
+            Assert.Equal(new[] { "ERROR Falta el id del cliente", "ERROR Falta el id del deudor", "ERROR Falta el id del deudor" }, new[] {
+                puntajes.CodigoRespuesta + " " + puntajes.DescripcionRespuesta, actual.CodigoRespuesta + " " + actual.DescripcionRespuesta,
+                historica.CodigoRespuesta + " " + historica.DescripcionRespuesta });
+            using (var db = new PrendarioContext())
+                Assert.Equal(0, db.SituacionActual.Count(s => s.IdSolicitud == 60321) + db.SituacionHistorica.Count(s => s.IdSolicitud == 60321));
+        }
     }
 }
