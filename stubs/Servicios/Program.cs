@@ -1,6 +1,7 @@
 // Stand-in host for the WCF services of core banking, the insurance calculator, documents and attachments, which
 // can't be had: every class of this program that implements a [ServiceContract] interface is hosted at
-// http://127.0.0.1:<port>/<interface name without its leading I>.svc (port: first argument, default 8090).
+// http://127.0.0.1:<port>/<interface name without its leading I>.svc (port: first argument, default 8090); the courier
+// slip page (BoletaMensajeria.cs) on the next port.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +34,8 @@ namespace Servicios
             int port = args.Length > 0 ? int.Parse(args[0]) : 8090;
             foreach (ServiceHost host in Start(port))
                 Console.WriteLine("listening: " + host.Description.Endpoints[0].Address);
+            BoletaMensajeria.Start(port + 1);
+            Console.WriteLine("listening: http://127.0.0.1:" + (port + 1) + "/Boleta");
             Thread.Sleep(Timeout.Infinite);
         }
     }
