@@ -262,15 +262,11 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
                    {
                        // An id of 0 stands for an account not yet inserted, so the single existing
                        // account is checked against it; for a nonzero id the single account is
-                       // taken to be the one being edited and the request passes without a query.
-                       if (model.IdCuentaAgencia == 0)
+                       // checked only when it is not the one being edited.
+                       var CuentaAgencia = PrendarioContext.CuentaAgencia.Where(t => t.IdMoneda == model.IdMoneda && t.IdTipoFuncionalidadCuenta != 1 && t.IdCuentaAgencia != model.IdCuentaAgencia).FirstOrDefault();
+                       if (CuentaAgencia != null)
                        {
-                           var CuentaAgencia = PrendarioContext.CuentaAgencia.Where(t => t.IdMoneda == model.IdMoneda && t.IdTipoFuncionalidadCuenta != 1).FirstOrDefault();
-                           if (CuentaAgencia != null)
-                           {
-                               return TipoCodigoRespuesta.ERROR.ToString();
-                           }
-                           return TipoCodigoRespuesta.EXITOSO.ToString();
+                           return TipoCodigoRespuesta.ERROR.ToString();
                        }
                        return TipoCodigoRespuesta.EXITOSO.ToString();
                    }

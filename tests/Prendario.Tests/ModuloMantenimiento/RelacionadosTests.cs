@@ -91,6 +91,8 @@ namespace Prendario.Tests.ModuloMantenimiento
             Assert.Equal("EXITOSO", api.ValidarTipoFuncionalidad(especial));
             Assert.Equal("EXITOSO", api.InsertarItem(especial));
             Assert.Equal("ERROR", api.ValidarTipoFuncionalidad(new CuentaAgencia { IdMoneda = moneda, IdTipoFuncionalidadCuenta = 2 }));
+            // An account of another currency edited into this one is refused too.
+            Assert.Equal("ERROR", api.ValidarTipoFuncionalidad(new CuentaAgencia { IdCuentaAgencia = int.MaxValue, IdMoneda = moneda, IdTipoFuncionalidadCuenta = 2 }));
             var comun = new CuentaAgencia { IdMoneda = moneda, IdTipoFuncionalidadCuenta = 1, NumCuenta = "100-2", TipoCuenta = "C", Descripcion = "COMUN" };
             Assert.Equal("EXITOSO", api.ValidarTipoFuncionalidad(comun));
             Assert.Equal("EXITOSO", api.InsertarItem(comun));
