@@ -25,7 +25,8 @@ namespace ZENVEFEN.Zenrolix.ModuloMantenimiento.ControllersWebApi
             {
                 String rutaFirma = String.Empty;
                 resultado.Autenticado = new UltimusManager().Autenticate(request.Usuario, request.Contrasena);
-                resultado.RutaFirma = new UltimusManager().GetSignature(request.Usuario, rutaFirma);
+                if (resultado.Autenticado)
+                    resultado.RutaFirma = new UltimusManager().GetSignature(request.Usuario, rutaFirma);
 
             }
             catch (Exception e)

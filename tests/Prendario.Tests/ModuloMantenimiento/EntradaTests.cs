@@ -73,7 +73,7 @@ namespace Prendario.Tests.ModuloMantenimiento
         {
             var resultado = new GlobalAPIController().UserAutenticate(new CredencialesUsuario { Usuario = "PRENDARIO/admin", Contrasena = contrasena });
             Assert.Equal(autenticado, resultado.Autenticado);
-            Assert.Equal("admin.png", resultado.RutaFirma);
+            Assert.Equal(autenticado ? "admin.png" : null, resultado.RutaFirma);
         }
 
         [Fact]
