@@ -404,11 +404,11 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Controllers
         {
             var Crypt = new Crypt();
             
-            return new RedirectResult(string.Format("{0}?UserID={1}&TaskID={2}&Process={3}&Step={4}&Incident={5}", url, HttpUtility.UrlEncode(UserID),
-                                                                                                                    HttpUtility.UrlEncode(TaskID),
-                                                                                                                    HttpUtility.UrlEncode(Process),
-                                                                                                                    HttpUtility.UrlEncode(Step),
-                                                                                                                    HttpUtility.UrlEncode(Incident)));
+            return new RedirectResult(string.Format("{0}?UserID={1}&TaskID={2}&Process={3}&Step={4}&Incident={5}", url, HttpUtility.UrlEncode(Crypt.EncryptString(UserID)),
+                                                                                                                    HttpUtility.UrlEncode(Crypt.EncryptString(TaskID)),
+                                                                                                                    HttpUtility.UrlEncode(Crypt.EncryptString(Process)),
+                                                                                                                    HttpUtility.UrlEncode(Crypt.EncryptString(Step)),
+                                                                                                                    HttpUtility.UrlEncode(Crypt.EncryptString(Incident))));
         }
 
         /// <summary>
