@@ -78,6 +78,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 using (var contexto = new PrendarioContext())
+                using (var transaccion = contexto.Database.BeginTransaction())
                 {
                     var solicitante = contexto.Solicitante.Include(f => f.Cliente).Where(q => q.IdSolicitud == Model.IdSolicitud  && q.IdTipoSolicitante == 1).FirstOrDefault();
                     if (solicitante != null && solicitante.Cliente != null)
@@ -175,6 +176,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     }
 
                     contexto.SaveChanges();
+                    transaccion.Commit();
                     JsonResponse.CodigoRespuesta = TipoCodigoRespuesta.EXITOSO.ToString();
                 }
             }
@@ -205,6 +207,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 using (var contexto = new PrendarioContext())
+                using (var transaccion = contexto.Database.BeginTransaction())
                 {
                     var solicitud = contexto.Solicitud.Include(x => x.CondicionesFormalizacionSolicitud).Where(q => q.IdSolicitud == Model.NoSolicitud).FirstOrDefault();
                     if (solicitud != null)
@@ -229,6 +232,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                         }
 
                         contexto.SaveChanges();
+                        transaccion.Commit();
                         JsonResponse.CodigoRespuesta = TipoCodigoRespuesta.EXITOSO.ToString();
                         JsonResponse.NoSolicitud = Model.NoSolicitud;
                     }

@@ -28,7 +28,7 @@ namespace Prendario.Tests.PrestamoAutos
             Assert.Contains(api.ObtenerCondicionesFormalizacion(), c => c.descripcion == "PRESENTAR ORDEN PATRONAL ACTUALIZADA");
             Assert.Contains(api.ObtenerMotivoRechazo(), m => m.descripcion == "CAPACIDAD DE PAGO INSUFICIENTE");
 
-            JsonResponseBase r = api.GuardarDatos(new JsonAprobacion
+            var aprobacion = new JsonAprobacion
             {
                 IdSolicitud = 70201, IdMarcaVehiculo = 3, IdEstiloVehiculo = 4, IdAnnoVehiculo = 2, IdUsoVehiculo = 1, ValorVehiculo = 31000m,
                 IdMorosidad = "mo1", IdComportamientoPagoHistorico = "ph1", IdCapacidadPago = "cp2", IdCategoriaRiesgo = "A2",
@@ -36,9 +36,14 @@ namespace Prendario.Tests.PrestamoAutos
                 AnalisisEstabilidad = new List<JsonAnalisisEstabilidad> { new JsonAnalisisEstabilidad { IdCliente = 70201, TipoCliente = "AEPR", AntiguedadLaboral = "10 AÑOS" } },
                 Garantia = new Garantia { Placa = "APR-201", Chasis = "CH201", Motor = "MT201", InscritoANombre = "MARTA QUIROS" },
                 DatosAprobacion = new DatosAprobacion { ConclusionJustificacion = "BUENA CAPACIDAD DE PAGO" }
-            });
-
+            };
+            JsonResponseBase r = api.GuardarDatos(aprobacion);
             Assert.True(r.CodigoRespuesta == "EXITOSO", r.DescripcionRespuesta);
+
+            // A save that fails on a missing vehicle keeps the analysis already saved.
+            aprobacion.AnalisisEstabilidad.First().AntiguedadLaboral = "2 AÑOS";
+            aprobacion.Garantia = null;
+            Assert.Equal("ERROR", api.GuardarDatos(aprobacion).CodigoRespuesta);
             using (var db = new PrendarioContext())
             {
                 Cliente c = db.Cliente.Find(70201);
