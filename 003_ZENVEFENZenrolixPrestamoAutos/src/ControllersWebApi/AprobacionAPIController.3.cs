@@ -30,6 +30,9 @@ public partial class AprobacionAPIController : ApiController
             {
                 
                 DatosAprobacion datosAprobacionActual = context.DatosAprobacion.Where(d => d.IdSolicitud == Model.IdSolicitud).FirstOrDefault();
+                bool esNuevo = datosAprobacionActual == null;
+                if (esNuevo)
+                    datosAprobacionActual = new DatosAprobacion { IdDatosAprobacion = (context.DatosAprobacion.Max(d => (int?)d.IdDatosAprobacion) ?? 0) + 1, IdSolicitud = Model.IdSolicitud };
 
                 //Sección de aprobación del ejecutivo y firmas digitales
                 datosAprobacionActual.IdDecision = Model.DatosAprobacion.IdDecision;
@@ -52,7 +55,10 @@ public partial class AprobacionAPIController : ApiController
                 if (!string.IsNullOrEmpty(Model.DatosAprobacion.UsuarioFirma4))
                     datosAprobacionActual.UsuarioFirma4 = Model.DatosAprobacion.UsuarioFirma4;
 
-                context.Entry(datosAprobacionActual).State = System.Data.Entity.EntityState.Modified;
+                if (esNuevo)
+                    context.DatosAprobacion.Add(datosAprobacionActual);
+                else
+                    context.Entry(datosAprobacionActual).State = System.Data.Entity.EntityState.Modified;
                 context.SaveChanges();
 
                 jsonResponseBase.CodigoRespuesta = TipoCodigoRespuesta.EXITOSO.ToString();

@@ -119,6 +119,12 @@ namespace Prendario.Tests.PrestamoAutos
             Assert.Equal(new[] { "PRENDARIO/analista", "http://127.0.0.1:8083/Firmas/analista.png", "PRENDARIO/aprobador1", "http://127.0.0.1:8083/Firmas/aprobador1.png" },
                 new[] { d.UsuarioFirma1, d.Firma1, d.UsuarioFirma2, d.Firma2 });
             Assert.Null(d.UsuarioFirma3);
+
+            // A decision saved before the approval form makes the application's approval row.
+            Solicitud7.Crear(70209);
+            Assert.Equal("EXITOSO", api.GuardarDatosDecision(new JsonAprobacion { IdSolicitud = 70209, DatosAprobacion = new DatosAprobacion { IdDecision = 1 } }).CodigoRespuesta);
+            using (var db = new PrendarioContext())
+                Assert.Equal(1, db.DatosAprobacion.Single(x => x.IdSolicitud == 70209).IdDecision);
         }
 
         [Fact]
