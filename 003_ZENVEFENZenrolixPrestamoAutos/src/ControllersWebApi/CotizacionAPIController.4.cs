@@ -52,7 +52,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 double tasaInteresPrimerPeriodo;
 
                 RubroSeguro _rubroSegVehiculo = null;
-                SegurosAutoResponse response = null;
+                SegurosAutoResponse response = new SegurosAutoResponse() { error_code = "00", error_message = "EXITOSO", MontoSeguroAuto = 0 };
                 SegurosVidaResponse responseVida = null;
                 SegurosDesempleoResponse responseDesemp = null;
 
@@ -299,7 +299,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                         {
                             monto = potentialDecimal;
                         }
-                        response = new SegurosAutoResponse() { error_code = "00", error_message = "EXITOSO", MontoSeguroAuto = (double)monto.Value };
+                        response = new SegurosAutoResponse() { error_code = "00", error_message = "EXITOSO", MontoSeguroAuto = (monto.Value != 0 ? (double)monto.Value : MontoSeguroAuto) };
                         if (response.MontoSeguroAuto != 0)
                             MontoSeguroAuto = response.MontoSeguroAuto;
                     }
