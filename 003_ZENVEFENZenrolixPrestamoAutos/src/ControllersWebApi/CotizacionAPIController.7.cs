@@ -32,6 +32,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 int IdSolicitud = 0;
 
                 using (var db = new PrendarioContext())
+                using (var transaccion = db.Database.BeginTransaction())
                 {                
                     Cotizacion cotizacion = db.Cotizacion.Where(q => q.IdCotizacion == Model.IdCotizacion).FirstOrDefault();
 
@@ -125,7 +126,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                         IdSolicitud = AgregarSolicitud(db, c, Model.Process, Model.IdSucursal);
 
                         //InsertarGarantia
-                        AgregarGarantia(db, Model.Garantia, IdSolicitud);
+                        if (Model.Garantia != null)
+                            AgregarGarantia(db, Model.Garantia, IdSolicitud);
                     }
 
                     else
@@ -219,6 +221,19 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 
                         //Eliminar SegurosCotizacion
                         List<SegurosCotizacion> seguros = db.SegurosCotizacion.Where(q => q.IdCotizacion == Model.IdCotizacion).ToList();
+
+                        //Calcula los montos anteriores para las comparaciones
+                        foreach (SegurosCotizacion entity in Model.SegurosCotizacion)
+                        {
+                            foreach (SegurosCotizacion scAnt in seguros)
+                            {
+                                if (scAnt.MontoAnterior != entity.Monto && scAnt.IdRubroSeguro == entity.IdRubroSeguro)
+                                {
+                                    entity.MontoAnterior = scAnt.Monto;
+                                }
+                            }
+                        }
+
                         db.SegurosCotizacion.RemoveRange(seguros);
                         db.SaveChanges();
 
@@ -284,6 +299,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     }
 
                     db.SaveChanges();                    
+
+                    transaccion.Commit();
 
                     response.IdCotizacion = cotizacion.IdCotizacion;
                     response.IdSolicitud = IdSolicitud;
@@ -418,6 +435,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 sc.IdCotizacion = IdCotizacion;
                 sc.IdRubroSeguro = seguroCotizacion.IdRubroSeguro;
                 sc.Monto = seguroCotizacion.Monto;
+                sc.MontoAnterior = seguroCotizacion.MontoAnterior;
                 db.SegurosCotizacion.Add(sc);
 
                 if (seguroCotizacion.RubroSeguro.SegurosCotizacionDesglose != null)

@@ -158,6 +158,33 @@ namespace Prendario.Tests.PrestamoAutos
         }
 
         [Fact]
+        public void AQuoteSavedAgainKeepsThePreviousInsuranceAmountsAndAFailedSaveKeepsItsRows()
+        {
+            var api = new CotizacionAPIController();
+            var solicitud = Solicitud(1, false, 8000000m, Auto, Vida);
+            var datos = Datos(solicitud, api.ObtenerCotizacion(solicitud));
+            datos.Garantia = null;
+            var guardada = api.GuardarDatosCotizacion(datos);
+            Assert.True(guardada.CodigoRespuesta == "EXITOSO", guardada.DescripcionRespuesta);
+
+            datos.IdCotizacion = guardada.IdCotizacion;
+            datos.EjecutivoCotizacion.IdCotizacion = guardada.IdCotizacion;
+            SegurosCotizacion auto = datos.SegurosCotizacion.Single(s => s.IdRubroSeguro == Auto);
+            decimal? anterior = auto.Monto;
+            auto.Monto = anterior + 1000m;
+            Assert.Equal("EXITOSO", api.GuardarDatosCotizacion(datos).CodigoRespuesta);
+            using (var db = new PrendarioContext())
+                Assert.Equal(anterior, db.SegurosCotizacion.Single(s => s.IdCotizacion == guardada.IdCotizacion && s.IdRubroSeguro == Auto).MontoAnterior);
+
+            // The same line twice fails the save after the old lines were taken out: they stay.
+            datos.SegurosCotizacion.Add(auto);
+            datos.EjecutivoCotizacion.Cotizacion = null;
+            Assert.Equal("ERROR", api.GuardarDatosCotizacion(datos).CodigoRespuesta);
+            using (var db = new PrendarioContext())
+                Assert.Equal(2, db.SegurosCotizacion.Count(s => s.IdCotizacion == guardada.IdCotizacion));
+        }
+
+        [Fact]
         public void DeletingAQuoteMarksItDeletedAndKeepsItsRows()
         {
             var api = new CotizacionAPIController();
