@@ -167,13 +167,13 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                             SetImagenSiNo(cliente.IdGenero.Trim() == "F", "Sexo_Femenino", 12, 12, documentoDB);
                             #endregion
 
-                            documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "Provincia", Valor = (direccionCliente.Provincia != null ? direccionCliente.Provincia.Descripcion : string.Empty) });
-                            documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "Canton", Valor = (direccionCliente.Canton != null ? direccionCliente.Canton.Descripcion : string.Empty) });
-                            documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "Distrito", Valor = (direccionCliente.Distrito != null ? direccionCliente.Distrito.Descripcion : string.Empty) });
+                            documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "Provincia", Valor = (direccionCliente != null && direccionCliente.Provincia != null ? direccionCliente.Provincia.Descripcion : string.Empty) });
+                            documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "Canton", Valor = (direccionCliente != null && direccionCliente.Canton != null ? direccionCliente.Canton.Descripcion : string.Empty) });
+                            documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "Distrito", Valor = (direccionCliente != null && direccionCliente.Distrito != null ? direccionCliente.Distrito.Descripcion : string.Empty) });
                             // Exact address and house number are joined by a space. For example,
                             // "Calle 5" and "12" give "Calle 5 12".
-                            documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "DireccionExacta", Valor = string.Format("{0} {1}", direccionCliente.DirExacta, direccionCliente.NumCasaApto) });
-                            documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "Apartado", Valor = direccionCliente.ApartadoPostal });
+                            documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "DireccionExacta", Valor = (direccionCliente != null ? string.Format("{0} {1}", direccionCliente.DirExacta, direccionCliente.NumCasaApto) : string.Empty) });
+                            documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "Apartado", Valor = (direccionCliente != null ? direccionCliente.ApartadoPostal : string.Empty) });
                             documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "TelefonoOficina", Valor = telefonoOficina });
                             documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "TelefonoDomicilio", Valor = telefonoDomicilio });
                             documentoDB.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "TelefonoCelular", Valor = telefonoCelular });
