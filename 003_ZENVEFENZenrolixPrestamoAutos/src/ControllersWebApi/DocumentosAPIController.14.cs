@@ -187,29 +187,29 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                         {
                             try
                             {
-                                PrimaRC = String.Format("{0:#,##0.00}", primasMensuales.Where(t => t.Cobertura == "RC").FirstOrDefault().Primas);
+                                PrimaRC = String.Format("{0:#,##0.00}", primasMensuales.Where(t => t.Cobertura == "RC").Select(t => t.Primas).FirstOrDefault());
 
                                 #region PRIMA E
 
-                                PrimaE = String.Format("{0:#,##0.00}", primasMensuales.Where(t => t.Cobertura == "E").FirstOrDefault().Primas);
+                                PrimaE = String.Format("{0:#,##0.00}", primasMensuales.Where(t => t.Cobertura == "E").Select(t => t.Primas).FirstOrDefault());
 
                                 #endregion
 
                                 #region PRIMA F
 
-                                PrimaF = String.Format("{0:#,##0.00}", primasMensuales.Where(t => t.Cobertura == "F").FirstOrDefault().Primas);
+                                PrimaF = String.Format("{0:#,##0.00}", primasMensuales.Where(t => t.Cobertura == "F").Select(t => t.Primas).FirstOrDefault());
 
                                 #endregion
 
                                 #region PRIMA G
 
-                                PrimaG = String.Format("{0:#,##0.00}", primasMensuales.Where(t => t.Cobertura == "G").FirstOrDefault().Primas);
+                                PrimaG = String.Format("{0:#,##0.00}", primasMensuales.Where(t => t.Cobertura == "G").Select(t => t.Primas).FirstOrDefault());
 
                                 #endregion
 
                                 #region Prima Y
 
-                                PrimaY = String.Format("{0:#,##0.00}", primasMensuales.Where(t => t.Cobertura == "Y").FirstOrDefault().Primas);
+                                PrimaY = String.Format("{0:#,##0.00}", primasMensuales.Where(t => t.Cobertura == "Y").Select(t => t.Primas).FirstOrDefault());
 
                                 #endregion
 
