@@ -195,7 +195,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                 }
                                 else
                                 {
-                                    tipoTasa = TipoTasa.TasaFijaVariableEscalonada;
+                                    tipoTasa = TipoTasa.TasaVariableEscalonada;
                                 }
                             }
                         }
@@ -203,6 +203,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     catch (Exception)
                     {
                         log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", "Problema al definir el tipo de tasa del documento");
+                        throw;
                     }
 
                     log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", "Flag 6");
@@ -366,8 +367,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                             if (cotCondicionesTasaVariable.Count() == 1 && cotCondicionesTasaVariable[0].PlazoMeses != null)
                             {
                                 int t1 = cotCondicionesTasaVariable[0].PlazoMeses.Value;
-                                int t2 = cotCondicionesTasaVariable[1].PlazoMeses.Value;
-                                cpCuotaIni = t1 + t2;
+                                cpCuotaIni = t1;
                             }
                             dbTempo.CamposAdicionales.Add(new WCFDocumentos.Campo() { Nombre = "cpCuotaIni", Valor = Convert.ToString(cpCuotaIni) });
                         }
