@@ -283,8 +283,9 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             }
             catch (Exception ex)
             {
+                log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", ex);
                 jsonDocumentoResponse.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                jsonDocumentoResponse.DescripcionRespuesta = ex.ToString();
+                jsonDocumentoResponse.DescripcionRespuesta = "Error al generar el documento.";
             }
 
             return jsonDocumentoResponse;
