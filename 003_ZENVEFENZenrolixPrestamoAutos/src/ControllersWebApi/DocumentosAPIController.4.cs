@@ -384,10 +384,10 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 // the service call, a null input or list, and the rethrown service error. The
                 // response is then marked ERROR.
                 respuesta.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                // ex.ToString() includes the exception type, message and stack trace, and all of
-                // it is returned to the caller in DescripcionRespuesta.
-                respuesta.DescripcionRespuesta = ex.ToString();
-                // The same full exception text is also written to the log.
+                // The caller gets a generic description in DescripcionRespuesta. The exception
+                // details are not returned.
+                respuesta.DescripcionRespuesta = "Error al generar el documento.";
+                // The full exception text, with type, message and stack trace, is written to the log.
                 UltimusLogs.Error(ex.ToString());
             }
             return respuesta;
@@ -706,9 +706,11 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 // Every failure in the block is reported as ERROR. The full exception text,
-                // including the stack trace, goes back in DescripcionRespuesta.
+                // including the stack trace, is written to the log. The caller gets a generic
+                // description in DescripcionRespuesta.
                 respuesta.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                respuesta.DescripcionRespuesta = ex.ToString();
+                respuesta.DescripcionRespuesta = "Error al generar el documento.";
+                UltimusLogs.Error(ex.ToString());
             }
             return respuesta;
         }
