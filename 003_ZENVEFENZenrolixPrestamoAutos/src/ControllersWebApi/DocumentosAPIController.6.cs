@@ -206,11 +206,14 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                 .Where(a => a.IdSolicitud == IdSolicitud && a.IdCliente == deudor.IdCliente)
                                 .FirstOrDefault();
 
-                    analisisEstabilidad.TipoCliente = ctx
-                        .TipoFuenteIngreso
-                        .Where(p => p.IdFuenteIngreso == analisisEstabilidad.TipoCliente)
-                        .Select(p => p.Descripcion)
-                        .FirstOrDefault();
+                    if (analisisEstabilidad != null)
+                    {
+                        analisisEstabilidad.TipoCliente = ctx
+                            .TipoFuenteIngreso
+                            .Where(p => p.IdFuenteIngreso == analisisEstabilidad.TipoCliente)
+                            .Select(p => p.Descripcion)
+                            .FirstOrDefault();
+                    }
 
                     InfoLaboralAPIController infolaboralAPIController = new InfoLaboralAPIController();
                     ReferenciaDeudaAPIController referenciadeudaAPIController = new ReferenciaDeudaAPIController();
@@ -652,17 +655,15 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     decimal acumuladoBanco = 0;
                     acumuladoBanco = cotizacion.MontoPrestamo.Value;
                     acumuladoBanco = acumuladoBanco + (deudor.AcumuladoConBanco.HasValue ? deudor.AcumuladoConBanco.Value : (decimal)0);
-                    if (codeudor != null)
+                    try
                     {
-                        try
-                        {
+                        if (codeudor != null)
                             acumuladoBanco = acumuladoBanco + (codeudor.AcumuladoConBanco.HasValue ? codeudor.AcumuladoConBanco.Value : (decimal)0);
-                            acumuladoBanco = acumuladoBanco / TipoCambio;
-                        }
-                        catch (Exception)
-                        {
-                            acumuladoBanco = 0;
-                        }
+                        acumuladoBanco = acumuladoBanco / TipoCambio;
+                    }
+                    catch (Exception)
+                    {
+                        acumuladoBanco = 0;
                     }
 
                     log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", "Flag 47");
