@@ -242,7 +242,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 JsonDocumentoResponse.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                JsonDocumentoResponse.DescripcionRespuesta = ex.ToString();
+                Logger.Log.Error(ex.ToString());
+                JsonDocumentoResponse.DescripcionRespuesta = "Error al generar el documento.";
             }
             return JsonDocumentoResponse;
         }
