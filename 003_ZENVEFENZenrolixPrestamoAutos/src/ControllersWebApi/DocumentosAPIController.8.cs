@@ -121,7 +121,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                             documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_FechaNacimientoD", Valor = !asegurado.FeNacimiento.HasValue ? string.Empty : asegurado.FeNacimiento.Value.Day.ToString() });
                             documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_FechaNacimientoM", Valor = !asegurado.FeNacimiento.HasValue ? string.Empty : asegurado.FeNacimiento.Value.Month.ToString() });
                             documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_FechaNacimientoA", Valor = !asegurado.FeNacimiento.HasValue ? string.Empty : asegurado.FeNacimiento.Value.Year.ToString() });
-                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_LugarNacimiento", Valor = dir.Provincia.Descripcion });
+                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_LugarNacimiento", Valor = dir == null ? string.Empty : dir.Provincia.Descripcion });
                             documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_PrimerNombre", Valor = asegurado.PrimerNombre });
                             documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_SegundoNombre", Valor = asegurado.SegundoNombre });
                             documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_PrimerApellido", Valor = asegurado.PrimerApellido });
@@ -134,10 +134,10 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                             SetImagenSiNo(asegurado.IdEstadoCivil.Trim() == "S", "Asegurado_EstadoCivilSoltero", 12, 12, documentoDb);
                             SetImagenSiNo(asegurado.IdEstadoCivil.Trim() == "C", "Asegurado_EstadoCivilCasado", 12, 12, documentoDb);
                             SetImagenSiNo(asegurado.IdEstadoCivil.Trim() == "V", "Asegurado_EstadoCivilViudo", 12, 12, documentoDb);
-                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Direccion", Valor = dir.Provincia.Descripcion });
-                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Canton", Valor = dir.Canton.Descripcion });
-                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Distrito", Valor = dir.Distrito.Descripcion });
-                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_PuntosCardinales", Valor = dir.DirExacta + " " + dir.NumCasaApto });
+                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Direccion", Valor = dir == null ? string.Empty : dir.Provincia.Descripcion });
+                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Canton", Valor = dir == null ? string.Empty : dir.Canton.Descripcion });
+                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Distrito", Valor = dir == null ? string.Empty : dir.Distrito.Descripcion });
+                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_PuntosCardinales", Valor = dir == null ? string.Empty : dir.DirExacta + " " + dir.NumCasaApto });
                             documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Ocupacion", Valor = asegurado.Profesion.Descripcion });
                             var telsAsegurado = db.TelefonoCliente.Where(q => q.IdCliente == idCliente).ToList();
                             foreach (var tel in telsAsegurado)
@@ -147,7 +147,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                 else if (tel.IdTipoTelefono.Trim() == "DMM") // Móvil
                                     documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Celular", Valor = tel.Telefono });
                             }
-                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Apartado", Valor = dir.ZonaPostal });
+                            documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Apartado", Valor = dir == null ? string.Empty : dir.ZonaPostal });
                             documentoDb.CamposAdicionales.Add(new Campo() { Nombre = "Asegurado_Correo", Valor = cotizacion.Email });
 
                             if (infoLab != null)
