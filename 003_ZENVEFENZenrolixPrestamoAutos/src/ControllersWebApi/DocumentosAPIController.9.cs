@@ -132,7 +132,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 jsonDocumento.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                jsonDocumento.DescripcionRespuesta = ex.ToString();
+                jsonDocumento.DescripcionRespuesta = "Error al generar el documento.";
 
                 Exception ex2 = ex.InnerException;
                 while (ex2 != null)
