@@ -50,6 +50,12 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 
                         context.Entry(dataII).State = System.Data.Entity.EntityState.Modified;
                     }
+                    else
+                    {
+                        result.CodigoRespuesta = TipoCodigoRespuesta.ADVERTENCIA.ToString();
+                        result.DescripcionRespuesta = "DataFaseII no existe";
+                        return result;
+                    }
 
                     context.SaveChanges();
 
