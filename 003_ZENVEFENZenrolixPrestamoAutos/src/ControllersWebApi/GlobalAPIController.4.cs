@@ -76,7 +76,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     }
                     else
                     {
-                        listaDb = db.Sucursal.Where(e => e.Descripcion.Trim().ToLower().Contains(filtro.Trim().ToLower()) == true && e.Estado == true && e.IdSucursal == id).ToList();
+                        listaDb = db.Sucursal.Where(e => e.Descripcion.Trim().ToLower().Contains(filtro.Trim().ToLower()) == true && e.Estado == true && (id == null || e.IdSucursal == id)).ToList();
                     }
 
                     foreach (Sucursal item in listaDb)
