@@ -40,9 +40,10 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 // set.
                 string rutaFirma = new ObtieneParametros().GetValueKeyRegedit("UltimusSignatureUrl", false);
                 result.Autenticado = new UltimusManager().Autenticate(request.Usuario, request.Contrasena);
-                // The signature path is requested whatever Autenticate returned, so a failed
-                // sign-in can still come back with a RutaFirma value.
-                result.RutaFirma = new UltimusManager().GetSignature(request.Usuario, rutaFirma);
+                // The signature path is requested only when Autenticate succeeded, so a failed
+                // sign-in comes back without a RutaFirma value.
+                if (result.Autenticado)
+                    result.RutaFirma = new UltimusManager().GetSignature(request.Usuario, rutaFirma);
 
             }
             catch (Exception ex)
