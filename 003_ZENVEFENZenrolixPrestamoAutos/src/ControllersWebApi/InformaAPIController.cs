@@ -108,8 +108,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                         saveSolicitante(db, _modelSolicitante);
                     }
 
-                    Cliente _modelCliente = db.Cliente.Where(s => s.IdCliente == _modelSolicitante.IdCliente).FirstOrDefault();
-                    Garantia _modelGarantiaNombre = db.Garantia.Where(s => s.IdSolicitud == _modelSolicitante.IdSolicitud).FirstOrDefault();
+                    Cliente _modelCliente = _modelSolicitante == null ? null : db.Cliente.Where(s => s.IdCliente == _modelSolicitante.IdCliente).FirstOrDefault();
+                    Garantia _modelGarantiaNombre = _modelSolicitante == null ? null : db.Garantia.Where(s => s.IdSolicitud == _modelSolicitante.IdSolicitud).FirstOrDefault();
                     if (_modelCliente != null && _modelGarantiaNombre != null)
                     {
                         _modelGarantiaNombre.InscritoANombre = ((string.IsNullOrEmpty(_modelCliente.PrimerNombre) ? "" : " " + _modelCliente.PrimerNombre.Trim())
