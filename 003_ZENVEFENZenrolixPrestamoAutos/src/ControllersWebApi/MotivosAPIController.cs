@@ -112,6 +112,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 using (PrendarioContext context = new PrendarioContext())
+                using (DbContextTransaction transaccion = context.Database.BeginTransaction())
                 {
                     idActual = _model[0].IdMotivoSolicitud;
                     if (idActual == 0)
@@ -140,6 +141,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     }
                     
                     context.SaveChanges();
+                    transaccion.Commit();
                 }
             }
             catch (Exception ex)
