@@ -273,6 +273,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 using (var db = new PrendarioContext())
                 {
                     Garantia _Garantia = null;
+                    var _Transaccion = db.Database.BeginTransaction();
                     List<SegurosCotizacion> _lSegurosCotizacion = db.SegurosCotizacion.Where(q => q.IdCotizacion == Model.IdCotizacion).ToList();
                     db.SegurosCotizacion.RemoveRange(_lSegurosCotizacion);
                     db.SaveChanges();
@@ -326,6 +327,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     }
 
                     db.SaveChanges();
+                    _Transaccion.Commit();
                     resp.CodigoRespuesta = TipoCodigoRespuesta.EXITOSO.ToString();
                 }
             }
