@@ -182,6 +182,11 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     }
                     else
                     {
+                        if (p.idCliente == 0)
+                        {
+                            context.Entry(pivot).State = EntityState.Detached;
+                            c.IdCliente = pivot.IdCliente;
+                        }
                         context.Entry(c).State = EntityState.Detached;
                         context.Cliente.Attach(c);
                         context.Entry(c).State = EntityState.Modified;
@@ -1009,7 +1014,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 //Preparar datos de multiples scorings realizados en consulta de Cobis
                 XmlDocument doc_fake2 = new XmlDocument();
                 doc_fake2.XmlResolver = null;
-                doc_fake2.LoadXml(PrestamosToSave);
+                if (!string.IsNullOrEmpty(PrestamosToSave))
+                    doc_fake2.LoadXml(PrestamosToSave);
                 XmlElement root_fake2 = doc_fake2.DocumentElement;
 
                 res.TipoParticipante = TipoParticipante;
