@@ -81,7 +81,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 response.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                response.DescripcionRespuesta = ex.ToString();
+                response.DescripcionRespuesta = "Error al generar el documento.";
+                log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", ex);
             }
             return response;
         }
@@ -169,7 +170,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 response.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                response.DescripcionRespuesta = ex.ToString();
+                response.DescripcionRespuesta = "Error al generar el documento.";
+                log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", ex);
             }
             return response;
         }
@@ -242,7 +244,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 response.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                response.DescripcionRespuesta = ex.ToString();
+                response.DescripcionRespuesta = "Error al generar el documento.";
+                log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", ex);
             }
             return response;
         }

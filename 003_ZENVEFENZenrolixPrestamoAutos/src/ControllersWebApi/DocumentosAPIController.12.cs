@@ -216,10 +216,11 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             }
             catch (Exception ex)
             {
-                // The whole exception text, stack trace included, is returned in
-                // DescripcionRespuesta to the caller.
+                // The caller gets a generic description in DescripcionRespuesta; the whole
+                // exception text, stack trace included, is written to the log.
                 item.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                item.DescripcionRespuesta = ex.ToString();
+                item.DescripcionRespuesta = "Error al generar el documento.";
+                log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", ex);
             }
             return item;
         }
@@ -305,7 +306,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 item.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                item.DescripcionRespuesta = ex.ToString();
+                item.DescripcionRespuesta = "Error al generar el documento.";
+                log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", ex);
             }
             return item;
         }

@@ -302,10 +302,11 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 // Any failure along the way, such as a missing record, a database error or a
-                // service error, ends up here. The full exception text is returned as the
-                // description.
+                // service error, ends up here. The caller gets a generic description and the
+                // full exception text is written to the log.
                 resultado.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                resultado.DescripcionRespuesta = ex.ToString();
+                resultado.DescripcionRespuesta = "Error al generar el documento.";
+                log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", ex);
             }
             return resultado;
         }

@@ -279,7 +279,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 response.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                response.DescripcionRespuesta = ex.ToString();
+                response.DescripcionRespuesta = "Error al generar el documento.";
                 for (Exception e = ex.InnerException; e != null; e = e.InnerException)
                 {
                     log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", e);

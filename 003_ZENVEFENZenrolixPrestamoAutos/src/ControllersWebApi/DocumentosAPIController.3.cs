@@ -389,7 +389,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception e)
             {
                 jsonDocumentoResponse.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                jsonDocumentoResponse.DescripcionRespuesta = e.ToString();
+                jsonDocumentoResponse.DescripcionRespuesta = "Error al generar el documento.";
+                log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", e);
             }
 	        #endregion [Fin] Generar PDF con Plantilla WCF Documentos
 

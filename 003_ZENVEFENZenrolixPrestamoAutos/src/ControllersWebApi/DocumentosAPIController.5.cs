@@ -140,9 +140,10 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 response.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                // The caller gets the full exception text, stack trace included, in
-                // DescripcionRespuesta; url and path stay unset on every error path.
-                response.DescripcionRespuesta = ex.ToString();
+                // The caller gets a generic description in DescripcionRespuesta and the full
+                // exception text goes to the log; url and path stay unset on every error path.
+                response.DescripcionRespuesta = "Error al generar el documento.";
+                log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", ex);
             }
             return response;
         }

@@ -752,7 +752,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             {
 
                 resultado.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                resultado.DescripcionRespuesta = ex.ToString();
+                resultado.DescripcionRespuesta = "Error al generar el documento.";
 
                 for (Exception ex2 = ex.InnerException; ex2 != null; ex2 = ex2.InnerException)
                 {

@@ -273,7 +273,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             catch (Exception ex)
             {
                 result.CodigoRespuesta = TipoCodigoRespuesta.ERROR.ToString();
-                result.DescripcionRespuesta = ex.ToString();
+                result.DescripcionRespuesta = "Error al generar el documento.";
+                log.EscribirArchivo("PrestamoAutos.DocumentosAPIController", ex);
             }
             return result;
         }
