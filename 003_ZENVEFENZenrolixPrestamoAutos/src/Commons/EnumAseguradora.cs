@@ -9,7 +9,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
         public const int MAPFRE = 2;
         public const int OTRA = 3;
         public const int DS = 4;
-        // CotizacionAPIController.4 prices FEDPA's auto insurance at zero, without an insurer
+        // CotizacionAPIController.ObtenerCotizacion prices FEDPA's auto insurance at zero, without an insurer
         // service; FEDPA has no code of its own here, so it is one of the others.
         public const int FEDPA = OTRA;
     }

@@ -12,7 +12,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
         public const int EnSeguroAuto = 3;
         public const int EnInteresEnCapital = 4;
         public const int EnInteresEnCapitalEnSeguroAuto = 5;
-        // Grace condition 3 (CotizacionAPIController.4).
+        // Grace condition 3 (CotizacionAPIController.ObtenerCotizacion).
         public const int CONDICION_3 = EnSeguroAuto;
     }
 }

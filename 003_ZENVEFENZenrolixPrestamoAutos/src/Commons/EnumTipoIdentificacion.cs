@@ -18,7 +18,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
         public const int PersonaJuridicaExtranjera_NoFinanciera = 10;
         public const int IdentificacionUnicaExtranjero = 11;
 
-        // Names used by DocumentosAPIController.17 (ID-type boxes of the forms).
+        // Names used by DocumentosAPIController.Adjuntar (ID-type boxes of the forms).
         public const int CEDULA_IDENTIDAD = PersonaFisicaNacional;
         public const int CEDULA_RESIDENCIA = PersonaFisicaExtranjeraResidente_Permanente;
         public const int PERMISO_RESIDIR_TRABAJAR = PersonaFisicaExtranjeraResidente_Temporal;

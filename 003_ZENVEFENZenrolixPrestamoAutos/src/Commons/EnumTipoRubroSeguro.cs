@@ -8,10 +8,10 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
         Vida = 1,
         Desempleo = 2,
         Auto = 3,
-        // Names used by DocumentosAPIController.11 (the INS life and unemployment forms).
+        // Names used by DocumentosAPIController.PolizaINS (the INS life and unemployment forms).
         SEGUROSAPROBADOS = Vida,
         SEGUROSOPCIONALES = Desempleo,
-        // Names used by GlobalAPIController.7 (insurance registered in the core system: D for
+        // Names used by GlobalAPIController.Registrar (insurance registered in the core system: D for
         // damage, V for life; the remaining line, unemployment, is not registered there).
         DANIOS = Auto,
         VIDA_DEUDOR = Vida,

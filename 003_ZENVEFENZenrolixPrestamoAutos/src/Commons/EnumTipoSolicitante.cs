@@ -14,7 +14,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
         AseguradoDeudor= 5,
         AseguradoCodeudor = 6,
         AseguradoOtro = 7,
-        // Names used by ReferenciaDeudaAPIController and DocumentosAPIController.11.
+        // Names used by ReferenciaDeudaAPIController and DocumentosAPIController.PolizaINS.
         CoDeudor = Codeudor,
         TOMADOR = Deudor,
         // The co-applicant whose income InfoLaboralAPIController unifies with the debtor's.

@@ -1,7 +1,7 @@
 namespace ZENVEFEN.Zenrolix.PrestamoAutos.Commons
 {
     /// <summary>
-    /// Vehicle type codes (IdTipoVehiculo): 0 used, 1 new, as DocumentosAPIController.3 reads them.
+    /// Vehicle type codes (IdTipoVehiculo): 0 used, 1 new, as DocumentosAPIController.Cotizacion reads them.
     /// </summary>
     public enum EnumTipoVehiculo
     {

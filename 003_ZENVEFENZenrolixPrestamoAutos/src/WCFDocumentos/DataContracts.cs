@@ -9,8 +9,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.WCFDocumentos {
     }
     
     /// <summary>
-    /// Output format. Callers also cast an int from the HTTP request to it (DocumentosAPIController.2/.16):
-    /// 0 is pdf, 2 docx (AdjuntarPrenda, DocumentosAPIController.17); any value without a member here fails to serialize.
+    /// Output format. Callers also cast an int from the HTTP request to it (DocumentosAPIController.PrendaDinamico and DocumentosAPIController.Prenda):
+    /// 0 is pdf, 2 docx (AdjuntarPrenda, DocumentosAPIController.Adjuntar); any value without a member here fails to serialize.
     /// </summary>
     [System.Runtime.Serialization.DataContractAttribute(Name="FormatoSalida", Namespace="http://schemas.datacontract.org/2004/07/WCFDocumentos")]
     public enum FormatoSalida : int {
