@@ -7,7 +7,7 @@ using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 
 namespace Prendario.Tests.ModuloMantenimiento
 {
-    /// <summary>M4-M25: the catalogues whose rows are a description and a state, each through its own API actions.</summary>
+    /// <summary>The catalogues whose rows are a description and a state, each through its own API actions.</summary>
     [Collection("db")]
     public class CatalogosTests
     {

@@ -15,7 +15,7 @@ using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 
 namespace Prendario.Tests.ModuloMantenimiento
 {
-    /// <summary>M1-M3: entering from a BPM task, the catalogue menu, sign-in and form settings.</summary>
+    /// <summary>Entering from a BPM task, the catalogue menu, sign-in and form settings.</summary>
     [Collection("db")]
     public class EntradaTests
     {

@@ -5,7 +5,7 @@ using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 
 namespace Prendario.Tests.ModuloMantenimiento
 {
-    /// <summary>M25: a programme's conditions and each condition's rates, with the lists their forms pick from.</summary>
+    /// <summary>A programme's conditions and each condition's rates, with the lists their forms pick from.</summary>
     [Collection("db")]
     public class ProgramaCrediticioTests
     {

@@ -5,7 +5,7 @@ using ZENVEFEN.Zenrolix.PrendarioModel.Prendario;
 
 namespace Prendario.Tests.ModuloMantenimiento
 {
-    /// <summary>M4-M24: the catalogues whose rows point at other catalogues, with the lists their forms pick from.</summary>
+    /// <summary>The catalogues whose rows point at other catalogues, with the lists their forms pick from.</summary>
     [Collection("db")]
     public class RelacionadosTests
     {

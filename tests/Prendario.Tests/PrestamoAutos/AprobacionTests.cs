@@ -10,7 +10,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>P9, the approval: its form (catalogues, analysis, vehicle, risk category, debt and instalment-to-income,
+    /// <summary>The approval: its form (catalogues, analysis, vehicle, risk category, debt and instalment-to-income,
     /// formalisation conditions), the decision with the approvers' signatures, Enviar by decision, and the reasons.</summary>
     [Collection("db")]
     public class AprobacionTests
@@ -177,7 +177,7 @@ namespace Prendario.Tests.PrestamoAutos
         }
     }
 
-    /// <summary>Applications of the [7/9] tests (ids 70000-79999): a dollar quote and its debtor, with the incident's task.</summary>
+    /// <summary>Applications of the approval tests (ids 70000-79999): a dollar quote and its debtor, with the incident's task.</summary>
     internal static class Solicitud7
     {
         public const string Usuario = "PRENDARIO/admin";

@@ -9,7 +9,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 namespace Prendario.Tests.PrestamoAutos
 {
     /// <summary>
-    /// P4: the quote of step AU_Cotiza through CotizacionAPIController, priced by the calculator stand-in. The quote's
+    /// The quote of step AU_Cotiza through CotizacionAPIController, priced by the calculator stand-in. The quote's
     /// insurance lines (INS auto, life and unemployment), their parameters and the minimum income of an income source
     /// of its own are rows 50001-50009 of these tests; the used-vehicle fees come from the seed.
     /// </summary>

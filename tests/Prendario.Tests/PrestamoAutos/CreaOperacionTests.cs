@@ -15,7 +15,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>P13, creating the operation: the disbursement forms and their balance, the operation data and the
+    /// <summary>Creating the operation: the disbursement forms and their balance, the operation data and the
     /// account, and Enviar creating the operation in core banking (with or without co-debtor and stepped rates).</summary>
     [Collection("db")]
     public class CreaOperacionTests : ExpedienteOperacion.EnSitio

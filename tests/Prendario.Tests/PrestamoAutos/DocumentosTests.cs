@@ -15,7 +15,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.WCFAttachmentService;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>P11: the documents of an application, generated through the document stand-in and attached to it.</summary>
+    /// <summary>The documents of an application, generated through the document stand-in and attached to it.</summary>
     [Collection("db")]
     public class DocumentosTests
     {

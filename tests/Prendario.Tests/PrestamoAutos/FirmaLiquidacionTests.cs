@@ -10,7 +10,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.WCFAttachmentService;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>P12, the signature (signed pledge, signature data, courier slips, Enviar), and P14, the liquidation
+    /// <summary>The signature (signed pledge, signature data, courier slips, Enviar), and the liquidation
     /// (insurances registered and the operation liquidated in core banking, the incident ended).</summary>
     [Collection("db")]
     public class FirmaLiquidacionTests : ExpedienteOperacion.EnSitio

@@ -22,7 +22,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 namespace Prendario.Tests.PrestamoAutos
 {
     /// <summary>
-    /// P1-P3 of [4/9]: entering from a BPM task, working the incident through the BPM, and the core-banking queries and
+    /// Entering from a BPM task, working the incident through the BPM, and the core-banking queries and
     /// postings; then the routing by decision, the decisions by group, the exchange rate without the services and an
     /// unknown task.
     /// </summary>

@@ -6,7 +6,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>P6, the applicant's employment and income: jobs recorded, listed and deleted with their work contacts,
+    /// <summary>The applicant's employment and income: jobs recorded, listed and deleted with their work contacts,
     /// the salary from the credit bureau, the net salary and the totals of the income table.</summary>
     [Collection("db")]
     public class InfoLaboralTests

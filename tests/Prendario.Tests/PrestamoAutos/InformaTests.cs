@@ -9,7 +9,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.ServiciosCobisConsultaCliente;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>P8, the credit report step: the application's data saved, the client updated in core banking and the
+    /// <summary>The credit report step: the application's data saved, the client updated in core banking and the
     /// step sent on; the return of the application with its reasons; the exchange rate the bank record is made with.</summary>
     [Collection("db")]
     public class InformaTests

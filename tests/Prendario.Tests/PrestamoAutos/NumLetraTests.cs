@@ -3,7 +3,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.CoreComponents;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>Item 7 of [3/9]: the Spanish words NumLetra writes into the contracts.</summary>
+    /// <summary>The Spanish words NumLetra writes into the contracts.</summary>
     public class NumLetraTests
     {
         private readonly NumLetra nl = new NumLetra();

@@ -6,7 +6,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>P7, the applicant's debt references: current and historical situations, scores, the debts with the bank
+    /// <summary>The applicant's debt references: current and historical situations, scores, the debts with the bank
     /// and the credit bureau (CIC) and their evaluation, with the catalogues of the forms.</summary>
     [Collection("db")]
     public class ReferenciaDeudaTests

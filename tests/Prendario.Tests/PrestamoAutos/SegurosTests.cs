@@ -7,7 +7,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>P10: the insurance data of an application (vehicle, insurance lines with insurer, agent and amount,
+    /// <summary>The insurance data of an application (vehicle, insurance lines with insurer, agent and amount,
     /// amounts) and its beneficiaries. Applications from <see cref="Expediente"/>.</summary>
     [Collection("db")]
     public class SegurosTests

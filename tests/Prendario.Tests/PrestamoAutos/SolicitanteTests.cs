@@ -8,7 +8,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.Json;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>P5, the applicant and co-applicants of an application: filled from the quote and from the bank, saved,
+    /// <summary>The applicant and co-applicants of an application: filled from the quote and from the bank, saved,
     /// listed and deleted, with the person catalogues of their form.</summary>
     [Collection("db")]
     public class SolicitanteTests
@@ -115,7 +115,7 @@ namespace Prendario.Tests.PrestamoAutos
         }
     }
 
-    /// <summary>The rows the applicant tests (P5 to P7) start from, with ids of their own (60000-69999).</summary>
+    /// <summary>The rows the applicant, employment and debt-reference tests start from, with ids of their own (60000-69999).</summary>
     internal static class Solicitud6
     {
         public const string Proceso = "PrestamoPrendario";

@@ -4,7 +4,7 @@ using ZENVEFEN.Zenrolix.PrestamoAutos.Commons;
 
 namespace Prendario.Tests.PrestamoAutos
 {
-    /// <summary>Item 7 of [3/9]: Commons.Utilities.GetEdad gives the age in whole years, around a birthday.</summary>
+    /// <summary>Commons.Utilities.GetEdad gives the age in whole years, around a birthday.</summary>
     public class UtilitiesTests
     {
         [Fact]
