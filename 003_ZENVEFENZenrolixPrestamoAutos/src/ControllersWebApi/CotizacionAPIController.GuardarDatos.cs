@@ -120,7 +120,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                         AgregarCondicionesTasaCotizacion(db, c, Model.CondicionesTasaCotizacion);
 
                         //InsertarSegurosCotizacion
-                        AgregarSegurosCotizacion(db, c, Model.SegurosCotizacion);
+                        AgregarSegurosCotizacion(db, c, Model.SegurosCotizacion, new List<SegurosCotizacion>());
 
                         //InsertarSolicitud
                         IdSolicitud = AgregarSolicitud(db, c, Model.Process, Model.IdSucursal);
@@ -221,24 +221,11 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 
                         //Eliminar SegurosCotizacion
                         List<SegurosCotizacion> seguros = db.SegurosCotizacion.Where(q => q.IdCotizacion == Model.IdCotizacion).ToList();
-
-                        //Calcula los montos anteriores para las comparaciones
-                        foreach (SegurosCotizacion entity in Model.SegurosCotizacion)
-                        {
-                            foreach (SegurosCotizacion scAnt in seguros)
-                            {
-                                if (scAnt.MontoAnterior != entity.Monto && scAnt.IdRubroSeguro == entity.IdRubroSeguro)
-                                {
-                                    entity.MontoAnterior = scAnt.Monto;
-                                }
-                            }
-                        }
-
                         db.SegurosCotizacion.RemoveRange(seguros);
                         db.SaveChanges();
 
                         //Vuelve a crear
-                        AgregarSegurosCotizacion(db, Model.IdCotizacion, Model.SegurosCotizacion);
+                        AgregarSegurosCotizacion(db, Model.IdCotizacion, Model.SegurosCotizacion, seguros);
                         
                         //Modificar Solicitud                        
                         Solicitud solicitud = db.Solicitud.Where(q => q.IdCotizacion == Model.IdCotizacion).FirstOrDefault();
@@ -412,10 +399,8 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             db.Garantia.Add(garantia);
         }
 
-        private void AgregarSegurosCotizacion(PrendarioContext db, int IdCotizacion, ICollection<SegurosCotizacion> SegurosCotizacion)
+        private void AgregarSegurosCotizacion(PrendarioContext db, int IdCotizacion, ICollection<SegurosCotizacion> SegurosCotizacion, List<SegurosCotizacion> segurosCotizacionAnt)
         {
-            List<SegurosCotizacion> segurosCotizacionAnt = db.SegurosCotizacion.Where(q => q.IdCotizacion == IdCotizacion).ToList();
-
             //Calcula los montos anteriores para las comparaciones
             foreach (SegurosCotizacion entity in SegurosCotizacion)
             {
