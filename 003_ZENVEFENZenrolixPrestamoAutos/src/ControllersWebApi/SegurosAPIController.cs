@@ -271,9 +271,9 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
             try
             {
                 using (var db = new PrendarioContext())
+                using (var _Transaccion = db.Database.BeginTransaction())
                 {
                     Garantia _Garantia = null;
-                    var _Transaccion = db.Database.BeginTransaction();
                     List<SegurosCotizacion> _lSegurosCotizacion = db.SegurosCotizacion.Where(q => q.IdCotizacion == Model.IdCotizacion).ToList();
                     db.SegurosCotizacion.RemoveRange(_lSegurosCotizacion);
                     db.SaveChanges();
