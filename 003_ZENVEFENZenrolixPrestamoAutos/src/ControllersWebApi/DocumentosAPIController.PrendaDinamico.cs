@@ -481,7 +481,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     #endregion
                     #region CUARTO
                     StringBuilder Criminal = new StringBuilder();
-                    if (tipoTasa == TipoTasa.TasaVariable || tipoTasa == TipoTasa.TasaVariableEscalonada)
+                    if (tipoTasa == TipoTasa.TasaFijaFijaVariable || tipoTasa == TipoTasa.TasaFijaVariable || tipoTasa == TipoTasa.TasaFijaVariableEscalonada)
                     {
                         Criminal.AppendFormat("La revisión de la tasa del crédito será realizada una vez concluido el plazo durante el cual se ha otorgado una tasa fija.");
 

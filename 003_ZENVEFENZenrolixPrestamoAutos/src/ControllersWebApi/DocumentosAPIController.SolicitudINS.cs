@@ -87,7 +87,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                     Garantia garantia=(from t in prendarioContext.Garantia
                                        where t.IdSolicitud==IdSolicitud
                                        select t).FirstOrDefault<Garantia>();
-                    Cotizacion COT = prendarioContext.Solicitud.Include("Cotizacion").Include("Cotizacion.AnnoVehiculo").Include("Cotizacion.MarcaVehiculo")
+                    Cotizacion COT = prendarioContext.Solicitud.Include("Cotizacion").Include("Cotizacion.AnnoVehiculo").Include("Cotizacion.MarcaVehiculo").Include("Cotizacion.EstiloVehiculo")
                         .Where(t => t.IdSolicitud == IdSolicitud).First().Cotizacion;
                     using (WCFDocumentosClient client=new WCFDocumentosClient())
                     {
@@ -139,7 +139,7 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
 						doc.CamposAdicionales.Add(new Campo(){ Nombre = "siPlaca", Valor = garantia.Placa });
 						doc.CamposAdicionales.Add(new Campo(){ Nombre = "siAnioAuto", Valor = COT.AnnoVehiculo == null ? "" : COT.AnnoVehiculo.Descripcion });
 						doc.CamposAdicionales.Add(new Campo(){ Nombre = "siMarca", Valor = COT.MarcaVehiculo == null ? "" : COT.MarcaVehiculo.Descripcion });
-						doc.CamposAdicionales.Add(new Campo(){ Nombre = "siModelo", Valor = COT.AnnoVehiculo == null ? "" : COT.AnnoVehiculo.Descripcion });
+						doc.CamposAdicionales.Add(new Campo(){ Nombre = "siModelo", Valor = COT.EstiloVehiculo == null ? "" : COT.EstiloVehiculo.Descripcion });
 						doc.CamposAdicionales.Add(new Campo(){ Nombre = "siColor", Valor = garantia.Color });
 						doc.CamposAdicionales.Add(new Campo(){ Nombre = "siCapacidad", Valor = (garantia.Capacidad.HasValue ? garantia.Capacidad.ToString() : "") });
 						doc.CamposAdicionales.Add(new Campo(){ Nombre = "siCilindros", Valor = (garantia.Cilindrada.HasValue ? garantia.Cilindrada.ToString() : "") });

@@ -55,6 +55,8 @@ namespace Prendario.Tests.PrestamoAutos
                 Assert.StartsWith("Documentos/Generados/", d.Item2.url);
                 Assert.Contains(d.Item1, File.ReadAllText(d.Item2.path));
             }
+            // The INS request gives the vehicle's year and its model (the quote's style).
+            Assert.Contains("<tr><th>siModelo</th><td>COROLLA</td>", File.ReadAllText(documentos[7].Item2.path));
         }
 
         [Fact]
@@ -95,6 +97,9 @@ namespace Prendario.Tests.PrestamoAutos
         [InlineData(80121, "semestralmente equivalente a la Tasa Libor a tres meses vigente en la fecha del cálculo, más TRES PUNTO VEINTICINCO puntos porcentuales")]
         [InlineData(80122, "más DOS PUNTO CINCO puntos porcentuales anuales, esta tasa nunca podrá ser inferior a SIETE por ciento. A partir de la cuota TRECE")]
         [InlineData(80122, "más CUATRO puntos porcentuales anuales y esta tasa nunca podrá ser inferior a OCHO por ciento anual")]
+        // The review at the end of the fixed period is stated only where there is a fixed period.
+        [InlineData(80121, "<th>REVISION_TASA_FIJA</th><td></td>")]
+        [InlineData(80123, "<th>REVISION_TASA_FIJA</th><td>La revisión de la tasa del crédito será realizada una vez concluido el plazo durante el cual se ha otorgado una tasa fija.</td>")]
         public void TheContractStatesFixedVariableAndSteppedRates(int id, string texto)
         {
             var tasas = new Dictionary<int, CondicionesTasaCotizacion[]>
@@ -102,6 +107,7 @@ namespace Prendario.Tests.PrestamoAutos
                 { 80120, new[] { Expediente.Fija(8.5m) } },
                 { 80121, new[] { Expediente.Variable(5.3m, 3.25m, 6m, 60, 2) } },
                 { 80122, new[] { Expediente.Variable(6m, 2.5m, 7m, 12, 2), Expediente.Variable(6m, 4m, 8m, 48, 2) } },
+                { 80123, new[] { Expediente.Fija(8.5m, 12), Expediente.Variable(6m, 4m, 8m, 48, 2) } },
             };
             using (var db = new PrendarioContext())
                 if (!db.Solicitud.Any(s => s.IdSolicitud == id))
