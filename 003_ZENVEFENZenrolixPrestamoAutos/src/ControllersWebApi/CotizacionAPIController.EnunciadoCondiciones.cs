@@ -86,8 +86,13 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                                 var cns = objFirst.Periodo + 1;
                                 if (cns == item.Periodo)
                                 {
-                                    // Merging keeps the total of the declared months unchanged, so
-                                    // PlazoRestante, worked out earlier, still holds.
+                                    // Merging in the last period makes the first the last one: it then
+                                    // runs for the rest of the term, its own declared months included.
+                                    if (item.Periodo == maxPeriodo)
+                                    {
+                                        PlazoRestante += objFirst.PlazoMeses.Value;
+                                        maxPeriodo = objFirst.Periodo.Value;
+                                    }
                                     objFirst.PlazoMeses = objFirst.PlazoMeses + item.PlazoMeses;
                                     // This removes the item from the caller's list. It is safe
                                     // here because the loop runs over the separate

@@ -78,6 +78,19 @@ namespace Prendario.Tests.PrestamoAutos
         }
 
         [Fact]
+        public void TheLastRatePeriodRunsForTheRestOfTheTermAlsoWhenItMatchesTheOneBefore()
+        {
+            var solicitud = Solicitud(1, false, 8000000m, Auto);
+            solicitud.CondicionesTasaCotizacion.Single().PlazoMeses = 12;
+            foreach (int periodo in new[] { 2, 3 })
+                solicitud.CondicionesTasaCotizacion.Add(new CondicionesTasaCotizacion { Periodo = periodo, IdTipoTasa = 2, IdTipoTasaReferencia = 1, IdPeriodoReajuste = "S", PlazoMeses = 12, TasaReferencia = 9m, Spread = 3m, TasaMinima = 12m });
+
+            var cotizacion = new CotizacionAPIController().ObtenerCotizacion(solicitud);
+
+            Assert.Equal("Tasa fija de 12.00% por 1 año. Resto del plazo Tasa Básica Pasiva +3.00% por 3 años; tasa variable revisable y ajustable semestralmente. Tasa mínima del 12.00%. ", cotizacion.EnunciadoCondiciones);
+        }
+
+        [Fact]
         public void TheLoanFinancesValueLessDownPaymentPlusPremiumsGrossedUpForCommissionAndPaysItAtTheRateOrItsMinimum()
         {
             var api = new CotizacionAPIController();
