@@ -191,6 +191,12 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 else
                 {
                     DireccionCliente _modelDireccion = _model.DireccionCliente.Where(e => e.IdTipoDireccion.Trim().Equals("DM")).ToList().FirstOrDefault();
+                    if (_modelDireccion == null)
+                    {
+                        _modelDireccion = _modelCliente.DireccionCliente.FirstOrDefault();
+                        _modelDireccion.IdDireccion = _model.DireccionCliente.Max(e => e.IdDireccion) + 1;
+                        _model.DireccionCliente.Add(_modelDireccion);
+                    }
                     _modelDireccion.IdProvincia =  _modelCliente.DireccionCliente.FirstOrDefault().IdProvincia;
                     _modelDireccion.IdCanton = _modelCliente.DireccionCliente.FirstOrDefault().IdCanton;
                     _modelDireccion.IdDistrito = _modelCliente.DireccionCliente.FirstOrDefault().IdDistrito;
@@ -206,6 +212,12 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 else
                 {
                     TelefonoCliente _modelTelefono = _model.TelefonoCliente.Where(e => e.IdTipoTelefono.Trim().Equals("DM")).ToList().FirstOrDefault();
+                    if (_modelTelefono == null)
+                    {
+                        _modelTelefono = _modelCliente.TelefonoCliente.FirstOrDefault();
+                        _modelTelefono.IdTelefono = _model.TelefonoCliente.Max(e => e.IdTelefono) + 1;
+                        _model.TelefonoCliente.Add(_modelTelefono);
+                    }
                     _modelTelefono.Telefono = _modelCliente.TelefonoCliente.FirstOrDefault().Telefono;
                 }
 
@@ -217,6 +229,12 @@ namespace ZENVEFEN.Zenrolix.PrestamoAutos.ControllersWebApi
                 else
                 {
                     EmailCliente _modelEmail = _model.EmailCliente.Where(e => e.IdTipoEmail == 1).ToList().FirstOrDefault();
+                    if (_modelEmail == null)
+                    {
+                        _modelEmail = _modelCliente.EmailCliente.FirstOrDefault();
+                        _modelEmail.IdEmail = _model.EmailCliente.Max(e => e.IdEmail) + 1;
+                        _model.EmailCliente.Add(_modelEmail);
+                    }
                     _modelEmail.Email = _modelCliente.EmailCliente.FirstOrDefault().Email;
 
                 }

@@ -58,6 +58,48 @@ namespace Prendario.Tests.PrestamoAutos
         }
 
         [Fact]
+        public void GuardarDatos_AlAseguradoQueSoloTieneDatosDelTrabajoLeAgregaLosDeSuDomicilio()
+        {
+            Solicitud7.Crear(70105);
+            Solicitud7.Crear(70106);
+            using (var db = new PrendarioContext())
+            {
+                // The insured is a client of its own whose address, phone and e-mail are all from work.
+                db.DireccionCliente.Single(d => d.IdCliente == 70106).IdTipoDireccion = "DC";
+                db.TelefonoCliente.Single(t => t.IdCliente == 70106).IdTipoTelefono = "DC";
+                db.EmailCliente.Single(e => e.IdCliente == 70106).IdTipoEmail = 2;
+                db.SaveChanges();
+            }
+            var asegurado = new Cliente
+            {
+                IdCliente = 70106, IdTipoIdentificacion = 1, Identificacion = "0107770106", PrimerNombre = "marta", PrimerApellido = "quiros", IdGenero = "F",
+                DireccionCliente = new List<DireccionCliente> { new DireccionCliente { IdTipoDireccion = "DM", IdProvincia = 1, IdCanton = 102, IdDistrito = 1, DirExacta = "FRENTE A LA ESCUELA" } },
+                TelefonoCliente = new List<TelefonoCliente> { new TelefonoCliente { IdTipoTelefono = "DM", Telefono = "2222-7106" } },
+                EmailCliente = new List<EmailCliente> { new EmailCliente { IdTipoEmail = 1, Email = "casa@example.com" } }
+            };
+            string r = new InformaAPIController().saveDataModel(new JsonSolicitud
+            {
+                Solicitud = new Solicitud
+                {
+                    IdSolicitud = 70105,
+                    Garantia = new List<Garantia> { new Garantia { Placa = "INF-105" } },
+                    Solicitante = new List<Solicitante> { new Solicitante { IdSolicitud = 70105, IdCliente = 70106, IdTipoSolicitante = 7, EsPrincipal = false, Cliente = asegurado } }
+                },
+                EjecutivoCotizacion = new EjecutivoCotizacion()
+            });
+
+            Assert.Equal("EXITOSO", r);
+            using (var db = new PrendarioContext())
+            {
+                Assert.True(db.Solicitante.Any(s => s.IdSolicitud == 70105 && s.IdCliente == 70106 && s.IdTipoSolicitante == 7));
+                Assert.Equal(new[] { "DC", "DM" }, db.DireccionCliente.Where(d => d.IdCliente == 70106).OrderBy(d => d.IdDireccion).Select(d => d.IdTipoDireccion).ToArray());
+                Assert.Equal("FRENTE A LA ESCUELA", db.DireccionCliente.Single(d => d.IdCliente == 70106 && d.IdTipoDireccion == "DM").DirExacta);
+                Assert.Equal("2222-7106", db.TelefonoCliente.Single(t => t.IdCliente == 70106 && t.IdTipoTelefono == "DM").Telefono);
+                Assert.Equal("casa@example.com", db.EmailCliente.Single(e => e.IdCliente == 70106 && e.IdTipoEmail == 1).Email);
+            }
+        }
+
+        [Fact]
         public void Enviar_RegistraAlDeudorEnElBancoYPasaASeguros()
         {
             Solicitud7.Crear(70102);
